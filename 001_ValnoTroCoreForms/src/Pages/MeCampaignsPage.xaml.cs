@@ -1,0 +1,73 @@
+using MvvmCross.Forms.Presenters.Attributes;
+using ValnoTro.Core.Forms.Pages.Base;
+using ValnoTro.Core.Standard.Models.NavigationObjects;
+using ValnoTro.Core.Standard.ViewModels;
+using ValnoTro.Core.Standard.ViewModels.Base;
+using Xamarin.Forms;
+
+namespace ValnoTro.Core.Forms.Pages
+{
+    [MvxTabbedPagePresentation(TabbedPosition.Tab, WrapInNavigationPage = false)]
+    public partial class MeCampaignsPage : BaseContentPage<MeCampaignsViewModel>
+    {
+        public MeCampaignsPage()
+        {
+            InitializeComponent(); 
+        }
+
+        protected override void OnAppearing()
+        {
+            MessagingCenter.Subscribe<MeCampaignsViewModel, SelectNavObject>(this, "ShowStartCampaign", StartCampaignCallback);
+            MessagingCenter.Subscribe<MeCampaignsViewModel, EditCampaignNavObject>(this, "ShowEditCampaign", EditCampaignCallback);
+            MessagingCenter.Subscribe<MeCampaignsViewModel, StopCampaignNavObject>(this, "ShowStopCampaign", StopCampaignCallback);
+            MessagingCenter.Subscribe<MeCampaignsViewModel, ResumeCampaignNavObject>(this, "ShowResumeCampaign", ResumeCampaignCallback);
+            MessagingCenter.Subscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowBoostCampaign", BoostCampaignCallback);
+            MessagingCenter.Subscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowFreeBoostCampaign", FreeBoostCampaignCallback);
+            base.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, SelectNavObject>(this, "ShowStartCampaign");
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, EditCampaignNavObject>(this, "ShowEditCampaign");
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, StopCampaignNavObject>(this, "ShowStopCampaign");
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, ResumeCampaignNavObject>(this, "ShowResumeCampaign");
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowBoostCampaign");
+            MessagingCenter.Unsubscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowFreeBoostCampaign");
+            base.OnDisappearing();
+        }
+
+        void StartCampaignCallback(BaseViewModel obj, SelectNavObject navObject)
+        {
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new SelectRootPage(navObject)));
+        }
+
+        void EditCampaignCallback(MeCampaignsViewModel obj, EditCampaignNavObject navObject)
+        {
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new EditCampaignPage(navObject)));
+        }
+
+        void StopCampaignCallback(MeCampaignsViewModel obj, StopCampaignNavObject navObject)
+        {
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new StopCampaignPage(navObject)));
+        }
+
+        void ResumeCampaignCallback(MeCampaignsViewModel obj, ResumeCampaignNavObject navObject)
+        {
+            var configureNav = new ConfigureCampaignNavObject();
+            configureNav.Track = navObject.RepostCampaign.Track;
+            configureNav.Playlist = navObject.RepostCampaign.Playlist;
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new ConfigureCampaignPage(configureNav)));
+        }
+
+        void BoostCampaignCallback(MeCampaignsViewModel obj, BoostCampaignNavObject navObject)
+        {
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new BoostCampaignPage(navObject)));
+        }
+
+        void FreeBoostCampaignCallback(MeCampaignsViewModel obj, BoostCampaignNavObject navObject)
+        {
+            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new FreeBoostCampaignPage(navObject)));
+        }
+    }
+}

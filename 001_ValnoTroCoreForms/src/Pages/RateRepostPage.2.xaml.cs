@@ -1,0 +1,15 @@
+using ValnoTro.Core.Forms.Pages.Base;
+using ValnoTro.Core.Standard.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ValnoTro.Core.Forms.Pages
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class RateRepostPage : BaseContentPage<RateRepostViewModel> {
+		public RateRepostPage ()
+		{
+			InitializeComponent ();
+		}
+    }
+}

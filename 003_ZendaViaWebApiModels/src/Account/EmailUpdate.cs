@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Account
+{
+    public class EmailUpdate
+    {
+        public string Email { get; set; }
+    }
+}

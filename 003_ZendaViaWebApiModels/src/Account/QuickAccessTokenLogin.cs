@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Account
+{
+    public class QuickAccessTokenLogin
+    {
+        public string Qat { get; set; }
+    }
+}

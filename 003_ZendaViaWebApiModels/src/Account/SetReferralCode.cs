@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Account
+{
+    public class SetReferralCode
+    {
+        public string ReferralCode { get; set; }
+    }
+}

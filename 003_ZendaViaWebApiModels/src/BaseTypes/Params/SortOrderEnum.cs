@@ -1,0 +1,3 @@
+namespace ZendaVia.Web.Api.Models.BaseTypes.Params
+{
+}

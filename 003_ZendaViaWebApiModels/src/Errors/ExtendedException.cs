@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Errors
+{
+    public class ExtendedException : DetailedException
+    {
+        public object ExtraData { get; set; }
+    }
+}

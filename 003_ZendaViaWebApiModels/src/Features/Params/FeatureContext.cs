@@ -1,0 +1,12 @@
+namespace ZendaVia.Web.Api.Models.Features.Params
+{
+    public enum FeatureContext
+    {
+        Any,
+        Server,
+        Web,
+        Mobile,
+        Android,
+        Ios
+    }
+}

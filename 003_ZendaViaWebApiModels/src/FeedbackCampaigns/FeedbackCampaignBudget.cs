@@ -1,0 +1,9 @@
+namespace ZendaVia.Web.Api.Models.FeedbackCampaigns
+{
+    public class FeedbackCampaignBudget
+    {
+        public int CreditSpend { get; set; }
+
+        public int CreditFee { get; set; }
+    }
+}

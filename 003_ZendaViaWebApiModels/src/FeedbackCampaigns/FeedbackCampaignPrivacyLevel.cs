@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.FeedbackCampaigns
+{
+    using ZendaVia.Web.Api.Models.BaseTypes;
+
+    public class FeedbackCampaignPrivacyLevel : SummaryBase
+    {
+    }
+}

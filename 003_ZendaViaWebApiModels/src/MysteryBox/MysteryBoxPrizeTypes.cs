@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.MysteryBox
+{
+    public enum MysteryBoxPrizeTypes
+    {
+        FreeCredits,
+        DiscountCredits
+    }
+}

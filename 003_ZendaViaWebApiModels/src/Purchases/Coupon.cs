@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Purchases
+{
+    public class Coupon
+    {
+        public string Code { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZendaVia.Web.Api.Models.Purchases
+{
+    using ZendaVia.Web.Api.Models.BaseTypes;
+    using ZendaVia.Web.Api.Models.Shared;
+
+    public class PaymentProcessor : SummaryBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.Purchases
+{
+    using ZendaVia.Web.Api.Models.BaseTypes;
+
+    public class PurchaseState : SummaryBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.RepostCampaigns
+{
+    using ZendaVia.Web.Api.Models.BaseTypes;
+
+    public class BoostSource : SummaryBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.RepostCampaigns
+{
+    public class ConsumeRepostCampaignBoost
+    {
+        public int RepostCampaignId { get; set; }
+    }
+}

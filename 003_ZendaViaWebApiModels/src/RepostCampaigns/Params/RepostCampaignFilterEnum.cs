@@ -1,0 +1,11 @@
+namespace ZendaVia.Web.Api.Models.RepostCampaigns.Params
+{
+    public enum RepostCampaignFilterEnum
+    {
+        None,
+        Active,
+        Stopped,
+        Finished,
+        NotFinished
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZendaVia.Web.Api.Models.RepostCampaigns.Params
+{
+    public enum RepostCampaignSortEnum
+    {
+        Created,
+        LastModified,
+        Rating
+    }
+}

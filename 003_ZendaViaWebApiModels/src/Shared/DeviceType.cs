@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.Shared
+{
+    public enum DeviceType
+    {
+        Android,
+        iOS
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZendaVia.Web.Api.Models.Shared
+{
+    public enum UnavailableReasonEnum
+    {
+        Pending,
+        Declined,
+        Reposted,
+        WrongGenre
+    }
+}

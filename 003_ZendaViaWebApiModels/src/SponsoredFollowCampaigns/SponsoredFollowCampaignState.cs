@@ -1,0 +1,8 @@
+using ZendaVia.Web.Api.Models.BaseTypes;
+
+namespace ZendaVia.Web.Api.Models.SponsoredFollowCampaigns
+{
+    public class SponsoredFollowCampaignState : SummaryBase
+    {
+    }
+}

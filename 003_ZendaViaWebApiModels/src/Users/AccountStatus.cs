@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Users
+{
+    public class AccountStatus
+    {
+        public bool IsActive { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZendaVia.Web.Api.Models.Users
+{
+    public class FreeTrialEligible
+    {
+        public bool IsEligible { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZendaVia.Web.Api.Models.Users.Params
+{
+    public enum UserFilterEnum
+    {
+        None,
+        AcceptingSubmissions
+    }
+}

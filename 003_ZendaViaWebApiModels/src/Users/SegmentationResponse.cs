@@ -1,0 +1,9 @@
+using ZendaVia.Web.Api.Models.BaseTypes;
+
+namespace ZendaVia.Web.Api.Models.Users
+{
+    public class SegmentationResponse : SummaryBase
+    {
+        public string Code { get; set; }
+    }
+}
