@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace ValnoTro.Core.Standard.Controls
+{
+    public class CustomSwitch : Switch
+    {
+    }
+}

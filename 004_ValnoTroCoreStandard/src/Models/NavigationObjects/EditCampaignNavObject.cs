@@ -1,0 +1,9 @@
+using ZendaVia.Web.Api.Models.RepostCampaigns;
+
+namespace ValnoTro.Core.Standard.Models.NavigationObjects
+{
+    public class EditCampaignNavObject
+    {
+        public RepostCampaign RepostCampaign { get; set; }
+    }
+}

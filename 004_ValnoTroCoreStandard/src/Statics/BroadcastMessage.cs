@@ -1,0 +1,7 @@
+namespace ValnoTro.Core.Standard.Statics
+{
+    /// <summary>The sender of app-wide messages that no single view model owns.</summary>
+    public class BroadcastMessage
+    {
+    }
+}
