@@ -1,0 +1,7 @@
+namespace ValnoTro.Core.Standard.Services
+{
+    public interface IGoogleAnalyticsService
+    {
+        void TrackPage(string pageName);
+    }
+}
