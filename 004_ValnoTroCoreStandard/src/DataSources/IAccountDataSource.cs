@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using ZendaVia.Web.Api.Models.Account;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
@@ -7,5 +8,21 @@ namespace ValnoTro.Core.Standard.DataSources
     {
         /// <summary>The signed-in member; a kept copy unless forceRefresh asks the API again.</summary>
         Task<CurrentUserLegacy> GetCurrentUserAsync(bool forceRefresh);
+
+        /// <summary>Trades the code SoundCloud's sign-in handed back for a session, and returns the member.</summary>
+        Task<CurrentUserLegacy> ExternalLoginAsync(ExternalLogin login);
+
+        /// <summary>Sets the member's e-mail address, which the API then asks to confirm; returns the member.</summary>
+        Task<CurrentUserLegacy> UpdateEmailAsync(string email);
+
+        Task ResendConfirmationAsync();
+
+        /// <summary>The referral code the member was referred with, if any.</summary>
+        Task<ReferredInfo> GetReferredInfoAsync();
+
+        Task SetReferralCodeAsync(string referralCode);
+
+        /// <summary>Registers this install for push.</summary>
+        Task RegisterDeviceAsync(DeviceRegistration device);
     }
 }

@@ -1,4 +1,7 @@
+using System;
+using System.Threading.Tasks;
 using MvvmCross.ViewModels;
+using ValnoTro.Core.Standard.Helpers;
 using ValnoTro.Core.Standard.Models;
 
 namespace ValnoTro.Core.Standard.ViewModels.Base
@@ -22,6 +25,29 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
         {
             get => _isBusy;
             set => SetProperty(ref _isBusy, value);
+        }
+
+        /// <summary>
+        /// Runs a call to the web API with IsBusy set; an API error becomes the Message. Returns
+        /// whether the call succeeded.
+        /// </summary>
+        protected async Task<bool> RunApiAsync(Func<Task> call)
+        {
+            IsBusy = true;
+            try
+            {
+                await call();
+                return true;
+            }
+            catch (ApiException e)
+            {
+                Message = new UserMessage("Error", e.Message);
+                return false;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }

@@ -1,0 +1,53 @@
+using System.Threading.Tasks;
+using ValnoTro.Core.Standard.Helpers;
+using ValnoTro.Core.Standard.Statics;
+using ZendaVia.Web.Api.Models.Account;
+using ZendaVia.Web.Api.Models.Users;
+
+namespace ValnoTro.Core.Standard.DataSources
+{
+    /// <summary>The account through the web API; the session token and the member are kept in <see cref="SettingsStorage"/>.</summary>
+    public class AccountDataSource : IAccountDataSource
+    {
+        private readonly ApiClient _api;
+
+        public AccountDataSource(ApiClient api)
+        {
+            _api = api;
+        }
+
+        public async Task<CurrentUserLegacy> GetCurrentUserAsync(bool forceRefresh)
+        {
+            var user = forceRefresh ? null : SettingsStorage.User;
+            if (user == null)
+            {
+                user = await _api.GetAsync<CurrentUserLegacy>("/api/account/me").ConfigureAwait(false);
+                SettingsStorage.User = user;
+            }
+
+            return user;
+        }
+
+        public async Task<CurrentUserLegacy> ExternalLoginAsync(ExternalLogin login)
+        {
+            var token = await _api.PostAsync<TokenDetails>("/api/account/external-login", login).ConfigureAwait(false);
+            SettingsStorage.Token = token.BearerToken;
+            return await GetCurrentUserAsync(true).ConfigureAwait(false);
+        }
+
+        public async Task<CurrentUserLegacy> UpdateEmailAsync(string email)
+        {
+            await _api.PutAsync("/api/account/email", new EmailUpdate { Email = email }).ConfigureAwait(false);
+            return await GetCurrentUserAsync(true).ConfigureAwait(false);
+        }
+
+        public Task ResendConfirmationAsync() => _api.PostAsync("/api/account/email/resend");
+
+        public Task<ReferredInfo> GetReferredInfoAsync() => _api.GetAsync<ReferredInfo>("/api/account/referral");
+
+        public Task SetReferralCodeAsync(string referralCode)
+            => _api.PostAsync("/api/account/referral", new SetReferralCode { ReferralCode = referralCode });
+
+        public Task RegisterDeviceAsync(DeviceRegistration device) => _api.PostAsync("/api/account/devices", device);
+    }
+}

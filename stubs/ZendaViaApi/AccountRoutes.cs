@@ -1,0 +1,211 @@
+// Account routes of the ZendaVia web API stand-in: sign-in with SoundCloud (SoundCloud's own authorize
+// page included, as a plain stand-in that signs the member in at once), the current member, device
+// registration for push, the e-mail address and its confirmation, and the referral code.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Mail;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.WebUtilities;
+using ZendaVia.Web.Api.Models.Account;
+using ZendaVia.Web.Api.Models.Users;
+
+namespace ZendaViaApi
+{
+    public static class AccountRoutes
+    {
+        public static void MapAccountRoutes(this WebApplication app)
+        {
+            // SoundCloud's authorize page: sends the browser back to the app's callback with a code
+            // for the member asked for (the first seeded one by default).
+            app.MapGet("/connect/soundcloud", (string redirect_uri, string state, int? member, ApiState s) =>
+            {
+                var user = member == null ? s.Members[0] : s.Member(member.Value);
+                if (user == null)
+                {
+                    return ApiState.Error(StatusCodes.Status404NotFound, "No such SoundCloud account.");
+                }
+
+                var code = ApiState.NewToken();
+                lock (s)
+                {
+                    s.SignInCodes[code] = user.Id;
+                }
+
+                var callback = QueryHelpers.AddQueryString(redirect_uri, "code", code);
+                return Results.Redirect(state == null ? callback : QueryHelpers.AddQueryString(callback, "state", state));
+            });
+
+            app.MapPost("/api/account/external-login", (ExternalLogin login, ApiState s) =>
+            {
+                lock (s)
+                {
+                    if (login.Code == null || !s.SignInCodes.Remove(login.Code, out var memberId))
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, "The SoundCloud sign-in has expired or was already used. Please try again.");
+                    }
+
+                    var token = new TokenDetails { BearerToken = ApiState.NewToken(), ExpiryTime = DateTime.UtcNow.AddDays(30) };
+                    s.Sessions[token.BearerToken] = new ApiState.Session(memberId, token.ExpiryTime);
+                    return Results.Ok(token);
+                }
+            });
+
+            app.MapGet("/api/account/me", (HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var active = s.Campaigns.Where(c => c.RepostCampaignState.text == "Active").ToList();
+                    var others = active.Where(c => c.Submitter.Id != me.Id).ToList();
+                    var pending = s.Requests.Where(r => r.RepostRequestState.text == "Pending").ToList();
+                    me.ActiveCampaignsCount = active.Count - others.Count;
+                    me.AllActiveCampaignsCount = others.Count;
+                    me.RecommendedCampaignsCount = others.Count(c => me.Genres.Contains(c.TargetGenre));
+                    me.PendingRequestsCount = pending.Count(r => r.Reposter.Id == me.Id);
+                    me.OutgoingPendingRequestsCount = pending.Count(r => r.Submitter.Id == me.Id);
+                    return Results.Ok(ApiState.Copy<CurrentUserLegacy>(me));
+                }
+            });
+
+            app.MapPost("/api/account/devices", (DeviceRegistration device, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    if (!s.Devices.TryGetValue(me.Id, out var devices))
+                    {
+                        s.Devices[me.Id] = devices = new List<DeviceRegistration>();
+                    }
+
+                    devices.RemoveAll(d => d.InstallId == device.InstallId);
+                    devices.Add(device);
+                    return Results.NoContent();
+                }
+            });
+
+            app.MapPut("/api/account/email", (EmailUpdate update, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    if (!MailAddress.TryCreate(update.Email, out var address) || address.Address != update.Email.Trim())
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, "Please enter a valid e-mail address.");
+                    }
+
+                    if (s.Members.Any(m => m.Id != me.Id && string.Equals(m.Email, address.Address, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        return ApiState.Error(StatusCodes.Status409Conflict, "That e-mail address belongs to another account.");
+                    }
+
+                    me.Email = address.Address;
+                    me.EmailValid = true;
+                    me.EmailConfirmed = false;
+                    SendConfirmation(s, me);
+                    return Results.NoContent();
+                }
+            });
+
+            app.MapPost("/api/account/email/resend", (HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    if (!me.EmailValid || me.EmailConfirmed)
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, me.EmailConfirmed ? "Your e-mail address is already confirmed." : "Please set your e-mail address first.");
+                    }
+
+                    SendConfirmation(s, me);
+                    return Results.NoContent();
+                }
+            });
+
+            // The link in the confirmation e-mail: the token alone says whose address it confirms.
+            app.MapPost("/api/account/email/confirm", (ConfirmEmail confirm, ApiState s) =>
+            {
+                lock (s)
+                {
+                    if (confirm.Token == null || !s.ConfirmationTokens.Remove(confirm.Token, out var memberId))
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, "This confirmation link is no longer valid.");
+                    }
+
+                    var member = s.Member(memberId);
+                    member.EmailConfirmed = true;
+                    member.EmailOptions ??= new EmailOptions();
+                    member.EmailOptions.MarketingOptIn = confirm.MarketingOptIn;
+                    return Results.NoContent();
+                }
+            });
+
+            app.MapGet("/api/account/referral", (HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    return me == null ? ApiState.NotSignedIn() : Results.Ok(new ReferredInfo { ReferralCode = s.ReferredBy.GetValueOrDefault(me.Id) });
+                }
+            });
+
+            app.MapPost("/api/account/referral", (SetReferralCode referral, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    if (s.ReferredBy.ContainsKey(me.Id))
+                    {
+                        return ApiState.Error(StatusCodes.Status409Conflict, "A referral code is already set.");
+                    }
+
+                    var referrer = s.Members.FirstOrDefault(m => string.Equals(m.ReferralCode, referral.ReferralCode?.Trim(), StringComparison.OrdinalIgnoreCase));
+                    if (referrer == null || referrer.Id == me.Id)
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, "That referral code is unknown.");
+                    }
+
+                    s.ReferredBy[me.Id] = referrer.ReferralCode;
+                    return Results.NoContent();
+                }
+            });
+        }
+
+        /// <summary>"Sends" the confirmation e-mail: a new token replaces any the member had.</summary>
+        private static void SendConfirmation(ApiState s, CurrentUserLegacy member)
+        {
+            foreach (var old in s.ConfirmationTokens.Where(t => t.Value == member.Id).Select(t => t.Key).ToList())
+            {
+                s.ConfirmationTokens.Remove(old);
+            }
+
+            s.ConfirmationTokens[ApiState.NewToken()] = member.Id;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for the ZendaVia web API server (and SoundCloud's sign-in page), which can't be had: a
+// minimal API on the framework's own server whose state lives in memory, seeded from seed.json.
+// Each area's routes are in their own file (AccountRoutes.cs, ...); this file only lists them.
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace ZendaViaApi
+{
+    public static class Program
+    {
+        public static void Main(string[] args) => Build(args).Run();
+
+        /// <summary>Builds the server and starts it on the given urls (e.g. http://127.0.0.1:0 for a free port).</summary>
+        public static async Task<WebApplication> StartAsync(string urls)
+        {
+            var app = Build(new[] { "--urls", urls });
+            await app.StartAsync();
+            return app;
+        }
+
+        public static WebApplication Build(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            builder.Services.ConfigureHttpJsonOptions(o => ApiState.UseModelNames(o.SerializerOptions));
+            builder.Services.AddSingleton(ApiState.FromSeed());
+
+            var app = builder.Build();
+            app.MapAccountRoutes();
+            return app;
+        }
+    }
+}
