@@ -6,11 +6,24 @@ using Newtonsoft.Json;
 using ValnoTro.Core.Forms.Pages.Base;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using MvvmCross.Forms.Presenters.Attributes;
+using Xamarin.Forms.Xaml;
 
 namespace ValnoTro.Core.Forms.Pages
 {
+    [MvxContentPagePresentation(WrapInNavigationPage = true, Animated = true)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AcceptRepostRequestPage : BaseContentPage<AcceptRepostRequestViewModel>
     {
+		#region Construction
+
+		public AcceptRepostRequestPage()
+		{
+			InitializeComponent();
+		}
+
+		#endregion
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<AcceptRepostRequestViewModel>(this, "CloseAcceptRequestRepost", CloseAcceptRequestCallback);

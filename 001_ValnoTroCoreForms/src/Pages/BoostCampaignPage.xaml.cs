@@ -16,6 +16,11 @@ namespace ValnoTro.Core.Forms.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BoostCampaignPage : BaseContentPage<ValnoTro.Core.Standard.ViewModels.BoostCampaignViewModel>
     {
+        public BoostCampaignPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<BoostCampaignViewModel>(

@@ -6,9 +6,13 @@ using Xamarin.Forms.Xaml;
 
 namespace ValnoTro.Core.Forms.Pages
 {
-    [XamlFilePath("Pages\\ConfigureCampaignPage.xaml")]
     public partial class ConfigureCampaignPage : BaseContentPage<ConfigureCampaignViewModel>
     {
+        public ConfigureCampaignPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<ConfigureCampaignViewModel>(this, "CloseConfigureCampaign", CloseConfigureCampaignCallback);

@@ -7,6 +7,11 @@ namespace ValnoTro.Core.Forms.Pages
 
     public partial class ConfigureGenresPage : BaseContentPage<ConfigureGenresViewModel>
     {
+        public ConfigureGenresPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<ConfigureGenresViewModel, bool>(this, "CloseConfigureGenres", CloseConfigureGenresCallback);

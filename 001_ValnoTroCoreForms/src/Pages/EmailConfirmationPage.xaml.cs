@@ -9,6 +9,11 @@ namespace ValnoTro.Core.Forms.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EmailConfirmationPage : BaseContentPage<EmailConfirmationViewModel>
     {
+        public EmailConfirmationPage()
+        {
+            InitializeComponent();
+        }
+
         #region Overrides
 
         protected override void OnAppearing()

@@ -13,6 +13,11 @@ namespace ValnoTro.Core.Forms.Pages
 {
     public partial class FreeBoostCampaignPage : BaseContentPage<FreeBoostCampaignViewModel>
     {
+        public FreeBoostCampaignPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<FreeBoostCampaignViewModel>(this, "CloseFreeBoostCampaign", CloseFreeBoostCampaignCallback);

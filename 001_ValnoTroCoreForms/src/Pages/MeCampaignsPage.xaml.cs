@@ -4,6 +4,8 @@ using ValnoTro.Core.Standard.Models.NavigationObjects;
 using ValnoTro.Core.Standard.ViewModels;
 using ValnoTro.Core.Standard.ViewModels.Base;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using System;
 
 namespace ValnoTro.Core.Forms.Pages
 {
@@ -24,6 +26,10 @@ namespace ValnoTro.Core.Forms.Pages
             MessagingCenter.Subscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowBoostCampaign", BoostCampaignCallback);
             MessagingCenter.Subscribe<MeCampaignsViewModel, BoostCampaignNavObject>(this, "ShowFreeBoostCampaign", FreeBoostCampaignCallback);
             base.OnAppearing();
+		    if (this.ViewModel.Campaigns.MoveNext())
+		    {
+			    CampaignListView.ScrollTo(this.ViewModel.Campaigns.Current, ScrollToPosition.Start, false);
+		    }
         }
 
         protected override void OnDisappearing()
@@ -68,6 +74,14 @@ namespace ValnoTro.Core.Forms.Pages
         void FreeBoostCampaignCallback(MeCampaignsViewModel obj, BoostCampaignNavObject navObject)
         {
             Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new FreeBoostCampaignPage(navObject)));
+        }
+
+        void CampaignListTemplate_OnTapped(object sender, EventArgs e)
+        {
+        }
+
+        void CampaignListTemplate_OnOnSubmit(object sender, EventArgs e)
+        {
         }
     }
 }

@@ -13,7 +13,9 @@ using ZendaVia.Web.Api.Models.RepostRequests;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
+[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class RateRepostPage : BaseContentPage<RateRepostViewModel>
 {
     #region Private Properties

@@ -9,6 +9,11 @@ namespace ValnoTro.Core.Forms.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReferralInfoPage : BaseContentPage<ReferralInfoViewModel>
     {
+        public ReferralInfoPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             // Paired with the unsubscribe below, so each appearance holds one subscription. The

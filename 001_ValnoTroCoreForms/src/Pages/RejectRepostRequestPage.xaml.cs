@@ -12,6 +12,11 @@ namespace ValnoTro.Core.Forms.Pages
 {
     public partial class RejectRepostRequestPage : BaseContentPage<RejectRepostRequestViewModel>
     {
+        public RejectRepostRequestPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<RejectRepostRequestViewModel>(this, "CloseRejectRepostRequest", CloseRejectRequestCallback);

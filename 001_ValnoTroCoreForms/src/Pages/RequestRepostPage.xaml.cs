@@ -16,6 +16,11 @@ namespace ValnoTro.Core.Forms.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestRepostPage : BaseContentPage<RequestRepostViewModel>
     {
+        public RequestRepostPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnAppearing()
         {
             MessagingCenter.Subscribe<RequestRepostViewModel>(this, "CloseConfirmRequestRepost", CloseRequestCallback);

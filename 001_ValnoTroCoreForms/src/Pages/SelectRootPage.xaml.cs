@@ -13,6 +13,11 @@ namespace ValnoTro.Core.Forms.Pages
 {
     public partial class SelectRootPage : BaseTabPage<SelectRootViewModel>
     {
+        public SelectRootPage()
+        {
+            InitializeComponent();
+        }
+
         public SelectRootPage (SelectNavObject navObject) : this ()
         {
             // The selection is serialized once under the type name as key, so both tab view models

@@ -14,6 +14,11 @@ namespace ValnoTro.Core.Forms.Pages
 {
     public partial class SettingsPage : BaseContentPage<SettingsViewModel>
     {
+        public SettingsPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Subscriptions last only while the page is visible. The message names must match those
         /// the view model sends.

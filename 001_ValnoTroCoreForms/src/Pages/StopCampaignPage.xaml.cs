@@ -18,6 +18,11 @@ namespace ValnoTro.Core.Forms.Pages
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StopCampaignPage : Base.BaseContentPage<StopCampaignViewModel>
 	{
+		public StopCampaignPage()
+		{
+			InitializeComponent();
+		}
+
 		protected override void OnAppearing()
 		{
 			// subscribe to being able to close this modal and stop the campaign

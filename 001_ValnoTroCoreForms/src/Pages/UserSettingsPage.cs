@@ -7,6 +7,11 @@ namespace ValnoTro.Core.Forms.Pages
 {
     public partial class UserSettingsPage : BaseContentPage<UserSettingsViewModel>
 	{
+		public UserSettingsPage()
+		{
+			InitializeComponent();
+		}
+
         protected override void OnAppearing ()
         {
             MessagingCenter.Subscribe<UserSettingsViewModel>(this, "CloseProfileSettings", CloseProfileSettingsCallback);

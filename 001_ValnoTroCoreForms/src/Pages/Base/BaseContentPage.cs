@@ -65,5 +65,9 @@ namespace ValnoTro.Core.Forms.Pages.Base
         {
             // Do nothing, we're done
         }
+
+        protected virtual void OnNotify(object sender, string key, object[] parentValues)
+        {
+        }
     }
 }

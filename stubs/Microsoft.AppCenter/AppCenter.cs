@@ -1,0 +1,36 @@
+// Stand-in for Microsoft.AppCenter.Crashes and Microsoft.AppCenter.Analytics (not served by any
+// registry here): what the app reports to the crash and analytics service is written to the log
+// (standard error) instead.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public static class Crashes
+    {
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
+            => AppCenterLog.Write($"error {exception.GetType().Name}: {exception.Message}", properties);
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public static class Analytics
+    {
+        public static void TrackEvent(string name, IDictionary<string, string> properties = null)
+            => AppCenterLog.Write($"event {name}", properties);
+    }
+}
+
+namespace Microsoft.AppCenter
+{
+    internal static class AppCenterLog
+    {
+        internal static void Write(string text, IDictionary<string, string> properties)
+        {
+            var details = properties == null ? string.Empty : " " + string.Join(", ", properties.Select(p => $"{p.Key}={p.Value}"));
+            Console.Error.WriteLine($"[AppCenter] {text}{details}");
+        }
+    }
+}
