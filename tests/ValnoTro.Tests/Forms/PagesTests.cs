@@ -67,7 +67,7 @@ namespace ValnoTro.Tests.Forms
                     }
                 }
 
-                (pages.OfType<RootPage>().Single()).Dispose();
+                pages.OfType<RootPage>().Single().Dispose();
             });
         }
 
