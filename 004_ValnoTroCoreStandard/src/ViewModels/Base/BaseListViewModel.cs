@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using MvvmCross.Commands;
+using Xamarin.Forms.Extended;
+
+namespace ValnoTro.Core.Standard.ViewModels.Base
+{
+    /// <summary>
+    /// A list page: the first page of items on start and on pull to refresh, the next page when the
+    /// last item appears, while the API says there are more.
+    /// </summary>
+    public abstract class BaseListViewModel<TItem> : BaseViewModel
+    {
+        protected const int PageSize = 20;
+
+        private object _selectedItem;
+        private bool _isRefreshing;
+        private int _total;
+
+        protected BaseListViewModel()
+        {
+            ListItems = new InfiniteScrollCollection<TItem>
+            {
+                OnLoadMore = LoadMoreAsync,
+                OnCanLoadMore = () => ListItems.Count < _total
+            };
+            RefreshCommand = new MvxAsyncCommand(RefreshAsync);
+        }
+
+        public InfiniteScrollCollection<TItem> ListItems { get; }
+
+        public object SelectedItem
+        {
+            get => _selectedItem;
+            set => SetProperty(ref _selectedItem, value);
+        }
+
+        public bool IsRefreshing
+        {
+            get => _isRefreshing;
+            set => SetProperty(ref _isRefreshing, value);
+        }
+
+        public IMvxAsyncCommand RefreshCommand { get; }
+
+        public override Task Initialize() => RefreshAsync();
+
+        /// <summary>The items from offset on, at most fetch of them, and how many there are in all.</summary>
+        protected abstract Task<(IEnumerable<TItem> Items, int Total)> LoadPageAsync(int offset, int fetch);
+
+        protected async Task RefreshAsync()
+        {
+            await RunApiAsync(async () =>
+            {
+                var page = await LoadPageAsync(0, PageSize);
+                ListItems.Clear();
+                foreach (var item in page.Items)
+                {
+                    ListItems.Add(item);
+                }
+
+                _total = page.Total;
+            });
+            IsRefreshing = false;
+        }
+
+        private async Task<IEnumerable<TItem>> LoadMoreAsync()
+        {
+            var items = Enumerable.Empty<TItem>();
+            await RunApiAsync(async () =>
+            {
+                var page = await LoadPageAsync(ListItems.Count, PageSize);
+                items = page.Items.ToList();
+                _total = page.Total;
+            });
+            return items;
+        }
+    }
+}
