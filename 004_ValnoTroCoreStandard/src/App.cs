@@ -13,6 +13,9 @@ namespace ValnoTro.Core.Standard
         {
             Mvx.IoCProvider.RegisterSingleton(new ApiClient());
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAccountDataSource, AccountDataSource>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IRepostCampaignDataSource, RepostCampaignDataSource>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IRepostRequestDataSource, RepostRequestDataSource>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IUserDataSource, UserDataSource>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAudioService, AudioService>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IUrlResolverService, UrlResolverService>();
         }

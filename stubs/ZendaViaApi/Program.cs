@@ -27,6 +27,10 @@ namespace ZendaViaApi
 
             var app = builder.Build();
             app.MapAccountRoutes();
+            app.MapCampaignRoutes();
+            app.MapRequestRoutes();
+            app.MapUserRoutes();
+            app.MapPurchaseRoutes();
             return app;
         }
     }

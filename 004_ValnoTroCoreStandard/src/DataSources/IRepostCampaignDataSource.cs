@@ -1,0 +1,6 @@
+namespace ValnoTro.Core.Standard.DataSources
+{
+    public interface IRepostCampaignDataSource
+    {
+    }
+}
