@@ -3,10 +3,11 @@ using MvvmCross.ViewModels;
 using ValnoTro.Core.Standard.DataSources;
 using ValnoTro.Core.Standard.Helpers;
 using ValnoTro.Core.Standard.Services;
+using ValnoTro.Core.Standard.ViewModels;
 
 namespace ValnoTro.Core.Standard
 {
-    /// <summary>The core app: registers the data sources and services that the view models use.</summary>
+    /// <summary>The core app: registers the data sources and services that the view models use, and starts at the root.</summary>
     public class App : MvxApplication
     {
         public override void Initialize()
@@ -18,6 +19,7 @@ namespace ValnoTro.Core.Standard
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IUserDataSource, UserDataSource>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAudioService, AudioService>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IUrlResolverService, UrlResolverService>();
+            RegisterAppStart<RootViewModel>();
         }
     }
 }

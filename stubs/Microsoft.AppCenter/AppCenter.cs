@@ -1,5 +1,5 @@
-// Stand-in for Microsoft.AppCenter.Crashes and Microsoft.AppCenter.Analytics (not served by any
-// registry here): what the app reports to the crash and analytics service is written to the log
+// Stand-in for Microsoft.AppCenter, .Crashes and .Analytics (not served by any registry here): the
+// SDK's set-up, and what the app reports to the crash and analytics service, are written to the log
 // (standard error) instead.
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,17 @@ namespace Microsoft.AppCenter.Analytics
 
 namespace Microsoft.AppCenter
 {
+    /// <summary>The SDK's set-up: the app's secret, then the services started with it.</summary>
+    public static class AppCenter
+    {
+        private static string _appSecret;
+
+        public static void Configure(string appSecret) => _appSecret = appSecret;
+
+        public static void Start(params Type[] services)
+            => AppCenterLog.Write($"started {string.Join(", ", services.Select(s => s.Name))} for app {_appSecret ?? "(not configured)"}", null);
+    }
+
     internal static class AppCenterLog
     {
         internal static void Write(string text, IDictionary<string, string> properties)

@@ -1,4 +1,5 @@
 using System;
+using ValnoTro.Core.Standard.ViewModels;
 using Xamarin.Forms;
 
 namespace ValnoTro.Core.Standard.Services
@@ -9,9 +10,9 @@ namespace ValnoTro.Core.Standard.Services
         public void HandleUrl(string url)
         {
             var path = (Uri.TryCreate(url, UriKind.Absolute, out var uri) ? uri.AbsolutePath : url).ToLowerInvariant();
-            var viewModel = path.Contains("request") ? "RepostRequestsViewModel"
-                : path.Contains("member") ? "MembersViewModel"
-                : path.Contains("campaign") ? "MeCampaignsViewModel"
+            var viewModel = path.Contains("request") ? nameof(RepostRequestsViewModel)
+                : path.Contains("member") ? nameof(MembersViewModel)
+                : path.Contains("campaign") ? nameof(MeCampaignsViewModel)
                 : null;
 
             if (viewModel != null)

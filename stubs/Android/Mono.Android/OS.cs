@@ -1,5 +1,5 @@
 // Stand-in for Android.OS and Android.Runtime of Mono.Android: the saved-state bundle, the device's
-// OS version and the binding's JNI and enum markers.
+// maker, model and OS version, and the binding's JNI and enum markers.
 using System;
 
 namespace Android.OS
@@ -10,6 +10,10 @@ namespace Android.OS
 
     public class Build
     {
+        public static string Manufacturer => "Generic";
+
+        public static string Model => "Android host stand-in";
+
         public static class VERSION
         {
             /// <summary>The stand-in device runs Android 13.</summary>

@@ -10,11 +10,10 @@ namespace Xamarin.Forms
     public static class Forms
     {
         private static readonly object Subscriber = new object();
-        private static MainThread _mainThread;
 
-        public static bool IsInitialized => _mainThread != null;
+        public static bool IsInitialized { get; private set; }
 
-        /// <summary>Starts the main thread and hands Xamarin.Forms the platform's services; runs once.</summary>
+        /// <summary>Hands Xamarin.Forms the platform's services, whose main thread is the main looper's; runs once.</summary>
         public static void Init()
         {
             if (IsInitialized)
@@ -22,8 +21,8 @@ namespace Xamarin.Forms
                 return;
             }
 
-            _mainThread = new MainThread();
-            Device.PlatformServices = new PlatformServices(_mainThread);
+            IsInitialized = true;
+            Device.PlatformServices = new PlatformServices(Android.OS.Looper.MainLooper);
             Device.Info = new PhoneDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();

@@ -10,6 +10,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Android.OS;
 using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
@@ -18,20 +19,20 @@ namespace Xamarin.Forms
     {
         private static readonly HttpClient Http = new HttpClient();
         private static readonly HashSet<Timer> Timers = new HashSet<Timer>();
-        private readonly MainThread _mainThread;
+        private readonly Looper _mainLooper;
 
-        public PlatformServices(MainThread mainThread)
+        public PlatformServices(Looper mainLooper)
         {
-            _mainThread = mainThread;
+            _mainLooper = mainLooper;
         }
 
-        public bool IsInvokeRequired => !_mainThread.IsCurrent;
+        public bool IsInvokeRequired => !_mainLooper.IsCurrentThread;
 
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => _mainThread.Post(_ => action(), null);
+        public void BeginInvokeOnMainThread(Action action) => new Handler(_mainLooper).Post(action);
 
         public Ticker CreateTicker() => new MainThreadTicker();
 

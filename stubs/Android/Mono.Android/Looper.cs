@@ -1,11 +1,42 @@
-// Stand-in for the Android host's main (UI) thread: one thread running queued work in order, with a
-// synchronization context so that awaits started on it resume on it.
+// Stand-in for Android.OS.Looper and Handler of Mono.Android: the app's main (UI) thread, one per
+// process, running the work posted to it in order, with a synchronization context so that awaits
+// started on it resume on it. A handler posts work to it.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
 
-namespace Xamarin.Forms
+namespace Android.OS
 {
+    public sealed class Looper : Java.Lang.Object
+    {
+        private Looper()
+        {
+            Thread = new MainThread();
+        }
+
+        public static Looper MainLooper { get; } = new Looper();
+
+        public bool IsCurrentThread => Thread.IsCurrent;
+
+        internal MainThread Thread { get; }
+    }
+
+    public class Handler : Java.Lang.Object
+    {
+        private readonly Looper _looper;
+
+        public Handler(Looper looper)
+        {
+            _looper = looper;
+        }
+
+        public bool Post(Action action)
+        {
+            _looper.Thread.Post(_ => action(), null);
+            return true;
+        }
+    }
+
     internal sealed class MainThread : SynchronizationContext
     {
         private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _queue =
