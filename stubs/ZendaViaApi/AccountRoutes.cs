@@ -1,6 +1,6 @@
 // Account routes of the ZendaVia web API stand-in: sign-in with SoundCloud (SoundCloud's own authorize
 // page included, as a plain stand-in that signs the member in at once), the current member, device
-// registration for push, the e-mail address and its confirmation, and the referral code.
+// registration for push, the e-mail address and its confirmation, the referral code, and genres.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -192,6 +192,38 @@ namespace ZendaViaApi
                     }
 
                     s.ReferredBy[me.Id] = referrer.ReferralCode;
+                    return Results.NoContent();
+                }
+            });
+
+            app.MapGet("/api/genres", (ApiState s) =>
+            {
+                lock (s)
+                {
+                    return Results.Ok(s.Genres.ToArray());
+                }
+            });
+
+            // The member's own choice, listed or not; saving it confirms the genres found at sign-up.
+            app.MapPut("/api/account/genres", (string[] genres, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var chosen = genres.Where(g => !string.IsNullOrWhiteSpace(g)).Select(g => g.Trim()).Distinct(StringComparer.OrdinalIgnoreCase).ToArray();
+                    if (chosen.Length == 0)
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, "Please choose at least one genre.");
+                    }
+
+                    me.Genres = chosen;
+                    me.OnboardingSteps ??= new OnboardingSteps();
+                    me.OnboardingSteps.GenresConfirmed = true;
                     return Results.NoContent();
                 }
             });

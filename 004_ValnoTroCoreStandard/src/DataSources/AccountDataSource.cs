@@ -49,5 +49,13 @@ namespace ValnoTro.Core.Standard.DataSources
             => _api.PostAsync("/api/account/referral", new SetReferralCode { ReferralCode = referralCode });
 
         public Task RegisterDeviceAsync(DeviceRegistration device) => _api.PostAsync("/api/account/devices", device);
+
+        public Task<string[]> GetGenresAsync() => _api.GetAsync<string[]>("/api/genres");
+
+        public async Task<CurrentUserLegacy> UpdateGenresAsync(string[] genres)
+        {
+            await _api.PutAsync("/api/account/genres", genres).ConfigureAwait(false);
+            return await GetCurrentUserAsync(true).ConfigureAwait(false);
+        }
     }
 }

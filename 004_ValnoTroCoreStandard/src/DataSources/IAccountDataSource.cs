@@ -24,5 +24,11 @@ namespace ValnoTro.Core.Standard.DataSources
 
         /// <summary>Registers this install for push.</summary>
         Task RegisterDeviceAsync(DeviceRegistration device);
+
+        /// <summary>The genres a member may choose from.</summary>
+        Task<string[]> GetGenresAsync();
+
+        /// <summary>Sets the member's genres, which confirms them; returns the member.</summary>
+        Task<CurrentUserLegacy> UpdateGenresAsync(string[] genres);
     }
 }
