@@ -8,8 +8,9 @@ using Xamarin.Forms.Extended;
 namespace ValnoTro.Core.Standard.ViewModels.Base
 {
     /// <summary>
-    /// A list page: the first page of items on start and on pull to refresh, the next page when the
-    /// last item appears, while the API says there are more.
+    /// A list page: the first page of items each time the page comes on screen (so a list shown first
+    /// under the login, or under a modal that changed it, is current) and on pull to refresh, the next
+    /// page when the last item appears, while the API says there are more.
     /// </summary>
     public abstract class BaseListViewModel<TItem> : BaseViewModel
     {
@@ -45,7 +46,7 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
 
         public IMvxAsyncCommand RefreshCommand { get; }
 
-        public override Task Initialize() => RefreshAsync();
+        public override void ViewAppearing() => _ = RefreshAsync();
 
         /// <summary>The items from offset on, at most fetch of them, and how many there are in all.</summary>
         protected abstract Task<(IEnumerable<TItem> Items, int Total)> LoadPageAsync(int offset, int fetch);
