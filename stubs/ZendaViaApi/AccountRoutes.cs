@@ -1,6 +1,7 @@
 // Account routes of the ZendaVia web API stand-in: sign-in with SoundCloud (SoundCloud's own authorize
 // page included, as a plain stand-in that signs the member in at once), the current member, device
-// registration for push, the e-mail address and its confirmation, the referral code, and genres.
+// registration for push, the e-mail address and its confirmation, the referral code, genres, and the
+// member's settings (direct requests, e-mail and push options).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -224,6 +225,31 @@ namespace ZendaViaApi
                     me.Genres = chosen;
                     me.OnboardingSteps ??= new OnboardingSteps();
                     me.OnboardingSteps.GenresConfirmed = true;
+                    return Results.NoContent();
+                }
+            });
+
+            // The settings of the member's profile; the rest of the body is not read. Options left
+            // out (null) stay as they were.
+            app.MapPut("/api/account/settings", (CurrentUserInfo settings, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    if (settings.AcceptingSubmissions && !me.AcceptingSubmissions && !(me.EmailConfirmed && me.CanAcceptSubmissions))
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, me.UnableToAcceptSubmissionsReason ?? "Please confirm your e-mail address before accepting direct repost requests.");
+                    }
+
+                    me.AcceptingSubmissions = settings.AcceptingSubmissions;
+                    me.DirectRequestGenreMatching = settings.DirectRequestGenreMatching;
+                    me.EmailOptions = settings.EmailOptions ?? me.EmailOptions;
+                    me.PushOptions = settings.PushOptions ?? me.PushOptions;
                     return Results.NoContent();
                 }
             });

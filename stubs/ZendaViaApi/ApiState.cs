@@ -43,6 +43,9 @@ namespace ZendaViaApi
         /// <summary>Member id → the devices registered for push, one per install.</summary>
         public Dictionary<int, List<DeviceRegistration>> Devices { get; } = new Dictionary<int, List<DeviceRegistration>>();
 
+        /// <summary>The store purchases credited: the store's purchase id → the purchase.</summary>
+        public Dictionary<string, IapPurchase> IapPurchases { get; } = new Dictionary<string, IapPurchase>();
+
         public record Session(int MemberId, DateTime ExpiryTime);
 
         private static readonly JsonSerializerOptions Json = UseModelNames(new JsonSerializerOptions());

@@ -1,3 +1,4 @@
+using System;
 using Android.App;
 using ValnoTro.Core.Standard.Services;
 
@@ -9,5 +10,8 @@ namespace ValnoTro.Droid.Services
         public Activity Activity { get; private set; }
 
         public void Init(Activity activity) => Activity = activity;
+
+        /// <summary>The store is not on this device: the page it would open is written to standard output.</summary>
+        public void RateApp() => Console.WriteLine("[Store] rate the app: store page of GallaRen");
     }
 }

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using ValnoTro.Core.Standard.Helpers;
 using ValnoTro.Core.Standard.Statics;
 using ZendaVia.Web.Api.Models.Account;
+using ZendaVia.Web.Api.Models.Purchases;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
@@ -57,5 +59,22 @@ namespace ValnoTro.Core.Standard.DataSources
             await _api.PutAsync("/api/account/genres", genres).ConfigureAwait(false);
             return await GetCurrentUserAsync(true).ConfigureAwait(false);
         }
+
+        public void LogOut()
+        {
+            SettingsStorage.Token = null;
+            SettingsStorage.User = null;
+        }
+
+        public async Task<CurrentUserLegacy> UpdateSettingsAsync(CurrentUserInfo settings)
+        {
+            await _api.PutAsync("/api/account/settings", settings).ConfigureAwait(false);
+            return await GetCurrentUserAsync(true).ConfigureAwait(false);
+        }
+
+        public async Task<IList<CreditPack>> GetCreditPacksAsync()
+            => (await _api.GetAsync<ProductContainer<CreditPack>>("/api/purchases/credit-packs").ConfigureAwait(false)).Products;
+
+        public Task<IapPurchase> CreateIapPurchaseAsync(CreateIapPurchase receipt) => _api.PostAsync<IapPurchase>("/api/purchases/iap", receipt);
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using ZendaVia.Web.Api.Models.Account;
+using ZendaVia.Web.Api.Models.Purchases;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
@@ -30,5 +32,17 @@ namespace ValnoTro.Core.Standard.DataSources
 
         /// <summary>Sets the member's genres, which confirms them; returns the member.</summary>
         Task<CurrentUserLegacy> UpdateGenresAsync(string[] genres);
+
+        /// <summary>Forgets the session and the member kept with it.</summary>
+        void LogOut();
+
+        /// <summary>Saves the member's settings (direct requests, e-mail and push options); returns the member.</summary>
+        Task<CurrentUserLegacy> UpdateSettingsAsync(CurrentUserInfo settings);
+
+        /// <summary>The credit packs on sale.</summary>
+        Task<IList<CreditPack>> GetCreditPacksAsync();
+
+        /// <summary>Hands the API the store's receipt of a paid pack, which credits the member once.</summary>
+        Task<IapPurchase> CreateIapPurchaseAsync(CreateIapPurchase receipt);
     }
 }

@@ -1,4 +1,9 @@
+using System.Net.Http;
+using System.Threading.Tasks;
 using ValnoTro.Core.Standard.Helpers;
+using ZendaVia.Web.Api.Models.BaseTypes;
+using ZendaVia.Web.Api.Models.RepostRequests;
+using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -11,5 +16,13 @@ namespace ValnoTro.Core.Standard.DataSources
         {
             _api = api;
         }
+
+        public Task<User> GetUserAsync(int userId) => _api.GetAsync<User>($"/api/users/{userId}");
+
+        public Task<PagedResultSet<RepostRequest>> GetRepostsAsync(int userId, int offset, int fetch)
+            => _api.GetAsync<PagedResultSet<RepostRequest>>($"/api/users/{userId}/reposts?offset={offset}&fetch={fetch}");
+
+        public Task RemoveRepostAsync(int userId, int repostRequestId)
+            => _api.SendAsync<object>(HttpMethod.Delete, $"/api/users/{userId}/reposts/{repostRequestId}", null);
     }
 }

@@ -2,12 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using MvvmCross;
 using MvvmCross.Forms.Views;
 using MvvmCross.IoC;
 using MvvmCross.ViewModels;
 using ValnoTro.Core.Forms.Pages;
 using ValnoTro.Core.Standard.Models.NavigationObjects;
+using ValnoTro.Core.Standard.Services;
 using ValnoTro.Core.Standard.ViewModels.Base;
+using ValnoTro.Droid.Services;
 using ValnoTro.Tests.Api;
 using Xamarin.Forms;
 using Xunit;
@@ -31,9 +34,12 @@ namespace ValnoTro.Tests.Forms
             Xamarin.Forms.Forms.Init();
             await Device.InvokeOnMainThreadAsync(() =>
             {
-                // The core app registers its services; the loader is the MvvmCross setup's.
+                // The core app and the head's Setup register their services; the loader is the MvvmCross setup's.
                 MvxIoCContainer.Initialize().RegisterSingleton<IMvxViewModelLoader>(new MvxViewModelLoader());
                 new ValnoTro.Core.Standard.App().Initialize();
+                Mvx.IoCProvider.RegisterSingleton<IAppService>(new AndroidAppService());
+                Mvx.IoCProvider.RegisterSingleton<IRateService>(new AndroidRateService());
+                Mvx.IoCProvider.RegisterSingleton<IBuildInfoService>(new AndroidBuildInfoService());
                 Application.Current = new ValnoTro.Core.Forms.App();
 
                 var pages = new Page[]
