@@ -67,9 +67,14 @@ namespace ValnoTro.Tests.Api
         public void Dispose()
         {
             _server.StopAsync().GetAwaiter().GetResult();
-            if (Directory.Exists(SettingsStorage.Folder))
+            try
             {
                 Directory.Delete(SettingsStorage.Folder, true);
+            }
+            catch (IOException)
+            {
+                // The app may still be writing there (the push token is stored off the main thread);
+                // the temporary folder is then left behind.
             }
         }
     }
