@@ -1,7 +1,7 @@
 // Account routes of the ZendaVia web API stand-in: sign-in with SoundCloud (SoundCloud's own authorize
 // page included, as a plain stand-in that signs the member in at once), the current member, device
-// registration for push, the e-mail address and its confirmation, the referral code, genres, and the
-// member's settings (direct requests, e-mail and push options).
+// registration for push, the e-mail address and its confirmation, the referral code, genres, the
+// member's settings (direct requests, e-mail and push options), and the member's tracks and playlists.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,9 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.WebUtilities;
 using ZendaVia.Web.Api.Models.Account;
+using ZendaVia.Web.Api.Models.BaseTypes;
+using ZendaVia.Web.Api.Models.RepostRequests;
+using ZendaVia.Web.Api.Models.Shared;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ZendaViaApi
@@ -253,6 +256,78 @@ namespace ZendaViaApi
                     return Results.NoContent();
                 }
             });
+
+            // The member's tracks and playlists, newest first. Given a member to ask for reposts, each
+            // says whether it may be asked for: not while a request for it is pending, nor once it
+            // was reposted or rejected, nor outside the genres of a member who takes only those.
+            app.MapGet("/api/account/tracks", (int? reposterId, int offset, int fetch, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var tracks = s.Tracks.Where(t => t.ExternalUserId == me.ExternalId).OrderByDescending(t => t.Created).ToList();
+                    var page = tracks.Skip(offset).Take(fetch).Select(t => ApiState.Copy<Track>(t)).ToList();
+                    foreach (var track in page)
+                    {
+                        var reason = Unavailable(s, me, reposterId, r => r.Track?.Id == track.Id, track.Genre);
+                        track.Unavailable = reason != null;
+                        track.UnavailableReason = reason ?? default;
+                    }
+
+                    return Results.Ok(new PagedResultSet<Track> { Total = tracks.Count, Offset = offset, Fetch = fetch, Results = page });
+                }
+            });
+
+            app.MapGet("/api/account/playlists", (int? reposterId, int offset, int fetch, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var playlists = s.Playlists.Where(p => p.ExternalUserId == me.ExternalId).OrderByDescending(p => p.Created).ToList();
+                    var page = playlists.Skip(offset).Take(fetch).Select(p => ApiState.Copy<Playlist>(p)).ToList();
+                    foreach (var playlist in page)
+                    {
+                        var reason = Unavailable(s, me, reposterId, r => r.Playlist?.Id == playlist.Id, playlist.Genre);
+                        playlist.Unavailable = reason != null;
+                        playlist.UnavailableReason = reason ?? default;
+                    }
+
+                    return Results.Ok(new PagedResultSet<Playlist> { Total = playlists.Count, Offset = offset, Fetch = fetch, Results = page });
+                }
+            });
+        }
+
+        /// <summary>Why the member may not ask the reposter for a repost of a track or playlist, or null.</summary>
+        private static UnavailableReasonEnum? Unavailable(ApiState s, CurrentUserLegacy me, int? reposterId, Func<RepostRequest, bool> sameTarget, string genre)
+        {
+            var reposter = reposterId == null ? null : s.Member(reposterId.Value);
+            if (reposter == null)
+            {
+                return null;
+            }
+
+            var asked = s.Requests.Where(r => r.Submitter.Id == me.Id && r.Reposter.Id == reposter.Id && sameTarget(r)).OrderBy(r => r.Created).LastOrDefault();
+            switch (asked?.RepostRequestState.text)
+            {
+                case "Pending":
+                    return UnavailableReasonEnum.Pending;
+                case "Accepted":
+                    return UnavailableReasonEnum.Reposted;
+                case "Rejected":
+                    return UnavailableReasonEnum.Declined;
+            }
+
+            return reposter.DirectRequestGenreMatching && !reposter.Genres.Contains(genre) ? UnavailableReasonEnum.WrongGenre : null;
         }
 
         /// <summary>"Sends" the confirmation e-mail: a new token replaces any the member had.</summary>

@@ -46,6 +46,9 @@ namespace ZendaViaApi
         /// <summary>The store purchases credited: the store's purchase id → the purchase.</summary>
         public Dictionary<string, IapPurchase> IapPurchases { get; } = new Dictionary<string, IapPurchase>();
 
+        /// <summary>The campaign boosts made, paid or free.</summary>
+        public List<RepostCampaignBoost> Boosts { get; } = new List<RepostCampaignBoost>();
+
         public record Session(int MemberId, DateTime ExpiryTime);
 
         private static readonly JsonSerializerOptions Json = UseModelNames(new JsonSerializerOptions());

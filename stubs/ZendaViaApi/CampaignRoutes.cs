@@ -1,5 +1,11 @@
 // Campaign routes of the ZendaVia web API stand-in: repost campaigns: browsing and reposting them, and a member's own campaigns.
+using System;
+using System.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using ZendaVia.Web.Api.Models.RepostCampaigns;
+using ZendaVia.Web.Api.Models.Shared;
+using ZendaVia.Web.Api.Models.Users;
 
 namespace ZendaViaApi
 {
@@ -7,6 +13,210 @@ namespace ZendaViaApi
     {
         public static void MapCampaignRoutes(this WebApplication app)
         {
+            MapOwnCampaignRoutes(app);
+        }
+
+        /// <summary>The member's own campaigns: listing, starting, editing, stopping and boosting them.</summary>
+        private static void MapOwnCampaignRoutes(WebApplication app)
+        {
+            // The member's campaigns in every state, newest first.
+            app.MapGet("/api/campaigns/mine", (int offset, int fetch, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var mine = s.Campaigns.Where(c => c.Submitter.Id == me.Id).OrderByDescending(c => c.Created).ToList();
+                    return Results.Ok(new RepostCampaignsResults
+                    {
+                        Total = mine.Count,
+                        Offset = offset,
+                        Fetch = fetch,
+                        Results = mine.Skip(offset).Take(fetch).Select(c => ApiState.Copy<RepostCampaign>(c)).ToList()
+                    });
+                }
+            });
+
+            // A campaign for one of the member's tracks or playlists, its budget reserved from the
+            // member's credits. Where the member stopped a campaign for the same one, that campaign
+            // runs again with the new budget added to what it spent.
+            app.MapPost("/api/campaigns", (NewRepostCampaign start, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var track = start.IsTrack ? s.Tracks.FirstOrDefault(t => t.ExternalId == start.ExternalTrackId && t.ExternalUserId == me.ExternalId) : null;
+                    var playlist = start.IsPlaylist ? s.Playlists.FirstOrDefault(p => p.ExternalId == start.ExternalPlaylistId && p.ExternalUserId == me.ExternalId) : null;
+                    if (track == null && playlist == null)
+                    {
+                        return ApiState.Error(StatusCodes.Status404NotFound, "That track or playlist isn't one of yours.");
+                    }
+
+                    if (playlist != null && !me.SubscriptionPlan.CanRepostPlaylist)
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, "Campaigns for playlists need an Artist Plan.");
+                    }
+
+                    if (CustomRulesRefused(me, start))
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, CustomRulesRefusal);
+                    }
+
+                    if (start.MaxStandardCreditSpend < me.StandardCreditCost)
+                    {
+                        return ApiState.Error(StatusCodes.Status400BadRequest, $"The budget must pay for at least one repost ({me.StandardCreditCost} credits).");
+                    }
+
+                    if (start.MaxStandardCreditSpend > me.StandardCredits)
+                    {
+                        return ApiState.Error(StatusCodes.Status402PaymentRequired, $"You don't have enough credits for this budget: you have {me.StandardCredits}.");
+                    }
+
+                    var now = DateTime.UtcNow;
+                    var campaign = s.Campaigns.FirstOrDefault(c => c.Submitter.Id == me.Id && c.RepostCampaignState.text == "Stopped"
+                        && c.Track?.Id == track?.Id && c.Playlist?.Id == playlist?.Id);
+                    if (campaign == null)
+                    {
+                        campaign = new RepostCampaign
+                        {
+                            Id = s.Campaigns.Select(c => c.Id).DefaultIfEmpty().Max() + 1,
+                            Submitter = s.Summary(me.Id),
+                            Track = track,
+                            Playlist = playlist,
+                            ListTime = now,
+                            Created = now,
+                            ExpiryTime = now.AddDays(7),
+                            CreditAmount = new CreditAmount { RepostCredits = me.StandardCreditCost, RepostFee = 1, CommentCredits = start.CommentIncentiveCredits ?? 2 },
+                            BoostsAvailable = me.SubscriptionPlan.FreeBoostsPerCampaign
+                        };
+                        s.Campaigns.Add(campaign);
+                    }
+
+                    me.StandardCredits -= start.MaxStandardCreditSpend;
+                    campaign.MaxStandardCreditSpend = campaign.CurrentStandardCreditSpend + start.MaxStandardCreditSpend;
+                    campaign.EnableIncentivisedCommentRules = start.EnableIncentivisedCommentRules == true;
+                    SetRules(campaign, start);
+                    campaign.RepostCampaignState = new RepostCampaignState { id = 1, text = "Active" };
+                    campaign.LastModified = now;
+                    return Results.Ok(ApiState.Copy<RepostCampaign>(campaign));
+                }
+            });
+
+            app.MapPut("/api/campaigns/{id:int}", (int id, UpdateRepostCampaign update, HttpContext http, ApiState s) => WithOwn(s, http, id, (me, campaign) =>
+            {
+                if (CustomRulesRefused(me, update))
+                {
+                    return ApiState.Error(StatusCodes.Status403Forbidden, CustomRulesRefusal);
+                }
+
+                campaign.EnableIncentivisedCommentRules = update.EnableIncentivisedCommentRules;
+                if (update.CommentIncentiveCredits > 0)
+                {
+                    campaign.CreditAmount.CommentCredits = update.CommentIncentiveCredits;
+                }
+
+                SetRules(campaign, update);
+                campaign.LastModified = DateTime.UtcNow;
+                return Results.Ok(ApiState.Copy<RepostCampaign>(campaign));
+            }));
+
+            // Stopping hands the unspent budget back; the free boosts stay for when it runs again.
+            app.MapPost("/api/campaigns/{id:int}/stop", (int id, HttpContext http, ApiState s) => WithOwn(s, http, id, (me, campaign) =>
+            {
+                if (campaign.RepostCampaignState.text != "Active")
+                {
+                    return ApiState.Error(StatusCodes.Status409Conflict, "Only a running campaign can be stopped.");
+                }
+
+                me.StandardCredits += campaign.StandardCreditSpendLeft;
+                campaign.MaxStandardCreditSpend = campaign.CurrentStandardCreditSpend;
+                campaign.RepostCampaignState = new RepostCampaignState { id = 2, text = "Stopped" };
+                campaign.LastModified = DateTime.UtcNow;
+                return Results.Ok(ApiState.Copy<RepostCampaign>(campaign));
+            }));
+
+            // A boost lists the campaign at the top again; this one is paid for with credits.
+            app.MapPost("/api/campaigns/{id:int}/boosts", (int id, HttpContext http, ApiState s) => WithOwn(s, http, id, (me, campaign) =>
+            {
+                var cost = BoostCost(me.SubscriptionPlan, campaign);
+                if (campaign.RepostCampaignState.text != "Active" || !me.SubscriptionPlan.CanBoostCampaign)
+                {
+                    return ApiState.Error(StatusCodes.Status409Conflict, "Only a running campaign can be boosted, on a plan that boosts.");
+                }
+
+                if (me.StandardCredits < cost)
+                {
+                    return ApiState.Error(StatusCodes.Status402PaymentRequired, $"A boost costs {cost} credits and you have {me.StandardCredits}.");
+                }
+
+                me.StandardCredits -= cost;
+                return Results.Ok(Boost(s, campaign, new BoostSource { id = 1, text = "Credits" }));
+            }));
+
+            // A free boost, of those the member's plan gave the campaign.
+            app.MapPost("/api/campaigns/free-boosts", (ConsumeRepostCampaignBoost consume, HttpContext http, ApiState s) => WithOwn(s, http, consume.RepostCampaignId, (me, campaign) =>
+            {
+                if (campaign.RepostCampaignState.text != "Active" || campaign.BoostsAvailable < 1)
+                {
+                    return ApiState.Error(StatusCodes.Status409Conflict, "This campaign has no free boost to use now.");
+                }
+
+                campaign.BoostsAvailable--;
+                return Results.Ok(Boost(s, campaign, new BoostSource { id = 2, text = "Free" }));
+            }));
+        }
+
+        private const string CustomRulesRefusal = "Custom campaign rules need an Artist Plan.";
+
+        /// <summary>Runs the change on the signed-in member's campaign, under the state's lock.</summary>
+        private static IResult WithOwn(ApiState s, HttpContext http, int id, Func<CurrentUserLegacy, RepostCampaign, IResult> change)
+        {
+            lock (s)
+            {
+                var me = s.SignedIn(http);
+                if (me == null)
+                {
+                    return ApiState.NotSignedIn();
+                }
+
+                var campaign = s.Campaigns.FirstOrDefault(c => c.Id == id && c.Submitter.Id == me.Id);
+                return campaign == null ? ApiState.Error(StatusCodes.Status404NotFound, "That campaign isn't one of yours.") : change(me, campaign);
+            }
+        }
+
+        private static bool CustomRulesRefused(CurrentUserLegacy me, IRepostCampaignCustomRules rules)
+            => !me.SubscriptionPlan.CustomCampaigns && (rules.MaxReposterFollowers != null || rules.DayRepostLimit != null
+                || rules.DayRepostAvgLimit != null || rules.HourRepostLimit != null || rules.RequireGenreMatch || rules.RequireUserGenreMatch);
+
+        private static void SetRules(RepostCampaign campaign, IRepostCampaignCustomRules rules)
+        {
+            campaign.MaxReposterFollowers = rules.MaxReposterFollowers;
+            campaign.DayRepostLimit = rules.DayRepostLimit;
+            campaign.DayRepostAvgLimit = rules.DayRepostAvgLimit;
+            campaign.HourRepostLimit = rules.HourRepostLimit;
+            campaign.RequireGenreMatch = rules.RequireGenreMatch;
+            campaign.RequireUserGenreMatch = rules.RequireUserGenreMatch;
+        }
+
+        /// <summary>A paid boost costs as much as ten of the campaign's reposts, times the plan's factor.</summary>
+        private static int BoostCost(SubscriptionPlan plan, RepostCampaign campaign)
+            => (int)Math.Ceiling(campaign.CreditAmount.RepostCredits * 10 * (plan.BoostCampaignCostFactor ?? 1m));
+
+        private static RepostCampaignBoost Boost(ApiState s, RepostCampaign campaign, BoostSource source)
+        {
+            var boost = new RepostCampaignBoost { Id = s.Boosts.Count + 1, Created = DateTime.UtcNow, BoostSource = source };
+            s.Boosts.Add(boost);
+            campaign.ListTime = boost.Created;
+            return boost;
         }
     }
 }

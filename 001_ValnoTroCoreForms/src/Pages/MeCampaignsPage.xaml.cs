@@ -6,6 +6,7 @@ using ValnoTro.Core.Standard.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
+using System.Linq;
 
 namespace ValnoTro.Core.Forms.Pages
 {
@@ -78,10 +79,18 @@ namespace ValnoTro.Core.Forms.Pages
 
         void CampaignListTemplate_OnTapped(object sender, EventArgs e)
         {
+            ViewModel.PlayCommand.Execute(((Cell)sender).BindingContext);
         }
 
-        void CampaignListTemplate_OnOnSubmit(object sender, EventArgs e)
+        /// <summary>Offers what can be done with the campaign next, and does the one picked.</summary>
+        async void CampaignListTemplate_OnOnSubmit(object sender, EventArgs e)
         {
+            var item = (MeCampaignItemViewModel)((Cell)sender).BindingContext;
+            var action = await DisplayActionSheet(item.RepostCampaign.TargetName, "Cancel", null, item.Actions.Keys.ToArray());
+            if (action != null && item.Actions.TryGetValue(action, out var command))
+            {
+                command.Execute(null);
+            }
         }
     }
 }

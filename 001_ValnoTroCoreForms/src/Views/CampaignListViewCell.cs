@@ -30,12 +30,13 @@ namespace ValnoTro.Core.Forms.Views
 
             var details = new StackLayout { Spacing = 2, HorizontalOptions = LayoutOptions.FillAndExpand };
             details.Children.Add(CreateLabel(new Binding("RepostCampaign.TargetName"), 16, "BrandLighterGrey"));
-            details.Children.Add(CreateLabel(new Binding("RepostCampaign.RepostCampaignState"), 14, "BrandLightGrey"));
+            details.Children.Add(CreateLabel(new Binding("RepostCampaign.RepostCampaignState.text"), 14, "BrandLightGrey"));
             details.Children.Add(CreateLabel(new Binding("RepostCampaign.StandardCreditSpendLeft", stringFormat: "{0} credits left"), 14, "BrandLightGrey"));
             details.Children.Add(CreateLabel(new Binding("RepostCampaign.Created", converter: new DateTimeStringConverter()), 14, "BrandLightGrey"));
 
             var submitButton = new Button { Text = "Manage", FontSize = 14, VerticalOptions = LayoutOptions.End };
             submitButton.SetDynamicResource(VisualElement.StyleProperty, "PrimaryActionButtonStyle");
+            submitButton.SetBinding(VisualElement.IsVisibleProperty, "CanManage");
             submitButton.Clicked += (sender, e) => OnSubmit?.Invoke(this, EventArgs.Empty);
             details.Children.Add(submitButton);
 

@@ -4,6 +4,8 @@ using ValnoTro.Core.Standard.Helpers;
 using ValnoTro.Core.Standard.Statics;
 using ZendaVia.Web.Api.Models.Account;
 using ZendaVia.Web.Api.Models.Purchases;
+using ZendaVia.Web.Api.Models.BaseTypes;
+using ZendaVia.Web.Api.Models.Shared;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
@@ -76,5 +78,13 @@ namespace ValnoTro.Core.Standard.DataSources
             => (await _api.GetAsync<ProductContainer<CreditPack>>("/api/purchases/credit-packs").ConfigureAwait(false)).Products;
 
         public Task<IapPurchase> CreateIapPurchaseAsync(CreateIapPurchase receipt) => _api.PostAsync<IapPurchase>("/api/purchases/iap", receipt);
+
+        public Task<PagedResultSet<Track>> GetTracksAsync(int? reposterId, int offset, int fetch)
+            => _api.GetAsync<PagedResultSet<Track>>($"/api/account/tracks?offset={offset}&fetch={fetch}" + ForReposter(reposterId));
+
+        public Task<PagedResultSet<Playlist>> GetPlaylistsAsync(int? reposterId, int offset, int fetch)
+            => _api.GetAsync<PagedResultSet<Playlist>>($"/api/account/playlists?offset={offset}&fetch={fetch}" + ForReposter(reposterId));
+
+        private static string ForReposter(int? reposterId) => reposterId == null ? "" : $"&reposterId={reposterId}";
     }
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ZendaVia.Web.Api.Models.Account;
 using ZendaVia.Web.Api.Models.Purchases;
+using ZendaVia.Web.Api.Models.BaseTypes;
+using ZendaVia.Web.Api.Models.Shared;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ValnoTro.Core.Standard.DataSources
@@ -44,5 +46,11 @@ namespace ValnoTro.Core.Standard.DataSources
 
         /// <summary>Hands the API the store's receipt of a paid pack, which credits the member once.</summary>
         Task<IapPurchase> CreateIapPurchaseAsync(CreateIapPurchase receipt);
+
+        /// <summary>The member's tracks, newest first; given a member to ask for reposts, each says whether it may be asked for.</summary>
+        Task<PagedResultSet<Track>> GetTracksAsync(int? reposterId, int offset, int fetch);
+
+        /// <summary>The member's playlists, as <see cref="GetTracksAsync"/>.</summary>
+        Task<PagedResultSet<Playlist>> GetPlaylistsAsync(int? reposterId, int offset, int fetch);
     }
 }

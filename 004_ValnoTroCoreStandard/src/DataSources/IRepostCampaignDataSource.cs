@@ -1,6 +1,25 @@
+using System.Threading.Tasks;
+using ZendaVia.Web.Api.Models.RepostCampaigns;
+
 namespace ValnoTro.Core.Standard.DataSources
 {
     public interface IRepostCampaignDataSource
     {
+        /// <summary>The member's own campaigns in every state, newest first.</summary>
+        Task<RepostCampaignsResults> GetMyCampaignsAsync(int offset, int fetch);
+
+        /// <summary>Starts a campaign (or runs again the member's stopped one for the same track or playlist), reserving its budget.</summary>
+        Task<RepostCampaign> NewRepostCampaignAsync(NewRepostCampaign campaign);
+
+        Task<RepostCampaign> UpdateRepostCampaignAsync(int repostCampaignId, UpdateRepostCampaign update);
+
+        /// <summary>Stops a running campaign; its unspent budget returns to the member.</summary>
+        Task StopRepostCampaignAsync(int repostCampaignId);
+
+        /// <summary>A boost paid with credits.</summary>
+        Task<RepostCampaignBoost> BoostRepostCampaignAsync(int repostCampaignId);
+
+        /// <summary>One of the campaign's free boosts.</summary>
+        Task<RepostCampaignBoost> ConsumeRepostCampaignBoostAsync(ConsumeRepostCampaignBoost boost);
     }
 }

@@ -1,4 +1,7 @@
+using System.Net.Http;
+using System.Threading.Tasks;
 using ValnoTro.Core.Standard.Helpers;
+using ZendaVia.Web.Api.Models.RepostCampaigns;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -11,5 +14,22 @@ namespace ValnoTro.Core.Standard.DataSources
         {
             _api = api;
         }
+
+        public Task<RepostCampaignsResults> GetMyCampaignsAsync(int offset, int fetch)
+            => _api.GetAsync<RepostCampaignsResults>($"/api/campaigns/mine?offset={offset}&fetch={fetch}");
+
+        public Task<RepostCampaign> NewRepostCampaignAsync(NewRepostCampaign campaign)
+            => _api.PostAsync<RepostCampaign>("/api/campaigns", campaign);
+
+        public Task<RepostCampaign> UpdateRepostCampaignAsync(int repostCampaignId, UpdateRepostCampaign update)
+            => _api.SendAsync<RepostCampaign>(HttpMethod.Put, $"/api/campaigns/{repostCampaignId}", update);
+
+        public Task StopRepostCampaignAsync(int repostCampaignId) => _api.PostAsync($"/api/campaigns/{repostCampaignId}/stop");
+
+        public Task<RepostCampaignBoost> BoostRepostCampaignAsync(int repostCampaignId)
+            => _api.PostAsync<RepostCampaignBoost>($"/api/campaigns/{repostCampaignId}/boosts", null);
+
+        public Task<RepostCampaignBoost> ConsumeRepostCampaignBoostAsync(ConsumeRepostCampaignBoost boost)
+            => _api.PostAsync<RepostCampaignBoost>("/api/campaigns/free-boosts", boost);
     }
 }
