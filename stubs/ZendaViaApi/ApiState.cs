@@ -13,6 +13,7 @@ using ZendaVia.Web.Api.Models.Purchases;
 using ZendaVia.Web.Api.Models.RepostCampaigns;
 using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Shared;
+using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ZendaViaApi
@@ -27,6 +28,13 @@ namespace ZendaViaApi
         public List<RepostCampaign> Campaigns { get; set; }
         public List<RepostRequest> Requests { get; set; }
         public List<CreditPack> CreditPacks { get; set; }
+        public List<SponsoredFollowCampaign> SponsoredFollows { get; set; }
+
+        /// <summary>Who followed which sponsored profile: (member id, sponsored follow id).</summary>
+        public HashSet<(int MemberId, int FollowId)> SponsoredFollowers { get; } = new HashSet<(int, int)>();
+
+        /// <summary>Repost request id → the reposter's rating of what they reposted; null when they skipped.</summary>
+        public Dictionary<int, int?> Ratings { get; } = new Dictionary<int, int?>();
 
         /// <summary>Sign-in codes handed to the app's callback, each good once: code → member id.</summary>
         public Dictionary<string, int> SignInCodes { get; } = new Dictionary<string, int>();
@@ -87,6 +95,11 @@ namespace ZendaViaApi
                 request.Reposter = state.Summary(request.Reposter.Id);
                 request.Track = state.Tracks.FirstOrDefault(t => t.Id == request.Track?.Id);
                 request.Playlist = state.Playlists.FirstOrDefault(p => p.Id == request.Playlist?.Id);
+            }
+
+            foreach (var follow in state.SponsoredFollows)
+            {
+                follow.Submitter = state.Summary(follow.Submitter.Id);
             }
 
             return state;

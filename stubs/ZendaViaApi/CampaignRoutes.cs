@@ -3,8 +3,12 @@ using System;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using ZendaVia.Web.Api.Models.BaseTypes.Params;
 using ZendaVia.Web.Api.Models.RepostCampaigns;
+using ZendaVia.Web.Api.Models.RepostCampaigns.Params;
+using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Shared;
+using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 using ZendaVia.Web.Api.Models.Users;
 
 namespace ZendaViaApi
@@ -13,7 +17,151 @@ namespace ZendaViaApi
     {
         public static void MapCampaignRoutes(this WebApplication app)
         {
+            MapBrowseRoutes(app);
             MapOwnCampaignRoutes(app);
+        }
+
+        /// <summary>Others' campaigns: browsing and reposting them, and the sponsored profiles offered beside a repost.</summary>
+        private static void MapBrowseRoutes(WebApplication app)
+        {
+            // Browse: campaigns by state, genre (part of the name), paying at least the member's own
+            // rate (OnlyMaxCredits) and, when recommended, in the member's genres; newest listed first.
+            app.MapPost("/api/campaigns/search", (RepostCampaignSearchParams search, bool? recommended, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var found = s.Campaigns
+                        .Where(c => InFilter(c, search.Filter))
+                        .Where(c => string.IsNullOrEmpty(search.Genre) || c.TargetGenre.Contains(search.Genre.Trim(), StringComparison.OrdinalIgnoreCase))
+                        .Where(c => !search.OnlyMaxCredits || c.CreditAmount.RepostCredits >= me.StandardCreditCost)
+                        .Where(c => recommended != true || me.Genres.Contains(c.TargetGenre))
+                        .OrderBy(c => search.Direction == SortDirectionEnum.Asc ? c.ListTime.Ticks : -c.ListTime.Ticks)
+                        .ToList();
+                    return Results.Ok(new RepostCampaignsResults
+                    {
+                        Total = found.Count,
+                        Offset = search.Offset,
+                        Fetch = search.Fetch,
+                        Results = found.Skip(search.Offset).Take(search.Fetch).Select(c => ForMember(s, c, me)).ToList()
+                    });
+                }
+            });
+
+            // A repost for a campaign: the member earns the campaign's credits less the fee (and the
+            // comment credits where CommentPlus is on and there is budget for them), the budget falls,
+            // and the repost is kept as an accepted request, which the member may then rate.
+            app.MapPost("/api/campaigns/{id:int}/reposts", (int id, AcceptCampaignRepost accept, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var campaign = s.Campaigns.FirstOrDefault(c => c.Id == id);
+                    if (campaign == null)
+                    {
+                        return ApiState.Error(StatusCodes.Status404NotFound, "This campaign no longer exists.");
+                    }
+
+                    var refusal = Refusal(s, campaign, me);
+                    if (refusal != null)
+                    {
+                        return ApiState.Error(StatusCodes.Status409Conflict, refusal);
+                    }
+
+                    var amount = campaign.CreditAmount;
+                    var credits = new CreditAmount
+                    {
+                        RepostCredits = amount.RepostCredits,
+                        RepostFee = amount.RepostFee,
+                        CommentCredits = amount.CommentCredits,
+                        CommentCreditsClaimed = campaign.EnableIncentivisedCommentRules && !string.IsNullOrWhiteSpace(accept.TrackComment)
+                            && campaign.StandardCreditSpendLeft >= amount.RepostCredits + amount.CommentCredits
+                    };
+                    campaign.CurrentStandardCreditSpend += credits.RepostCost;
+                    campaign.RepostCount++;
+                    if (campaign.StandardCreditSpendLeft < amount.RepostCredits)
+                    {
+                        campaign.RepostCampaignState = new RepostCampaignState { id = 3, text = "Finished" };
+                    }
+
+                    me.StandardCredits += credits.RepostTotal + (credits.CommentCreditsClaimed ? credits.CommentCredits : 0);
+                    me.RepostsTotal++;
+
+                    var now = DateTime.UtcNow;
+                    var repost = new RepostRequest
+                    {
+                        Id = s.Requests.Select(r => r.Id).DefaultIfEmpty().Max() + 1,
+                        Submitter = campaign.Submitter,
+                        Reposter = s.Summary(me.Id),
+                        Track = campaign.Track,
+                        Playlist = campaign.Playlist,
+                        RepostCampaign = new RepostCampaignSummary { Id = campaign.Id },
+                        ReposterFollowers = me.Followers,
+                        CreditAmount = credits,
+                        FollowedSubmitter = accept.FollowedSubmitter,
+                        FollowedArtist = accept.FollowedArtist,
+                        TrackLike = accept.TrackLike,
+                        TrackComment = accept.TrackComment,
+                        RepostForDifferentArtist = campaign.RepostForDifferentArtist,
+                        Created = now,
+                        LastModified = now,
+                        ExpiryTime = now,
+                        RepostRequestState = new RepostRequestState { id = 2, text = "Accepted" }
+                    };
+                    s.Requests.Add(repost);
+                    return Results.Ok(ApiState.Copy<RepostRequest>(repost));
+                }
+            });
+
+            // A sponsored profile the member may follow for credits, offered beside a repost; none left: no content.
+            app.MapGet("/api/sponsored-follows/next", (HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var next = s.SponsoredFollows.FirstOrDefault(f => FollowRefusal(s, f, me) == null);
+                    return next == null ? Results.NoContent() : Results.Ok(ApiState.Copy<SponsoredFollowCampaign>(next));
+                }
+            });
+
+            app.MapPost("/api/sponsored-follows/{id:int}/follows", (int id, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var follow = s.SponsoredFollows.FirstOrDefault(f => f.Id == id);
+                    var refusal = follow == null ? "This sponsored profile no longer exists." : FollowRefusal(s, follow, me);
+                    if (refusal != null)
+                    {
+                        return ApiState.Error(StatusCodes.Status409Conflict, refusal);
+                    }
+
+                    s.SponsoredFollowers.Add((me.Id, follow.Id));
+                    follow.CurrentFollows++;
+                    me.StandardCredits += follow.FollowerBidCredits;
+                    return Results.NoContent();
+                }
+            });
         }
 
         /// <summary>The member's own campaigns: listing, starting, editing, stopping and boosting them.</summary>
@@ -217,6 +365,76 @@ namespace ZendaViaApi
             s.Boosts.Add(boost);
             campaign.ListTime = boost.Created;
             return boost;
+        }
+
+        private static bool InFilter(RepostCampaign campaign, RepostCampaignFilterEnum filter)
+        {
+            var state = campaign.RepostCampaignState.text;
+            return filter switch
+            {
+                RepostCampaignFilterEnum.None => true,
+                RepostCampaignFilterEnum.NotFinished => state != "Finished",
+                _ => state == filter.ToString()
+            };
+        }
+
+        /// <summary>The campaign as the member sees it: whether they reposted it already and may repost it.</summary>
+        private static RepostCampaign ForMember(ApiState s, RepostCampaign campaign, CurrentUserLegacy me)
+        {
+            var copy = ApiState.Copy<RepostCampaign>(campaign);
+            copy.AlreadyReposted = Reposted(s, campaign, me);
+            copy.NotEligibleReason = Refusal(s, campaign, me);
+            copy.IsEligible = copy.NotEligibleReason == null;
+            return copy;
+        }
+
+        private static bool Reposted(ApiState s, RepostCampaign campaign, CurrentUserLegacy me)
+            => s.Requests.Any(r => r.RepostCampaign?.Id == campaign.Id && r.Reposter.Id == me.Id);
+
+        /// <summary>Why the member may not repost the campaign, or null when they may.</summary>
+        private static string Refusal(ApiState s, RepostCampaign campaign, CurrentUserLegacy me)
+        {
+            if (campaign.Submitter.Id == me.Id)
+            {
+                return "You can't repost your own campaign.";
+            }
+
+            if (campaign.RepostCampaignState.text != "Active")
+            {
+                return "This campaign is no longer running.";
+            }
+
+            if (Reposted(s, campaign, me))
+            {
+                return "You have already reposted this campaign.";
+            }
+
+            if (campaign.StandardCreditSpendLeft < campaign.CreditAmount.RepostCredits)
+            {
+                return "This campaign's budget is spent.";
+            }
+
+            if (campaign.RequireGenreMatch && !me.Genres.Contains(campaign.TargetGenre))
+            {
+                return "This campaign takes reposts only from members of its genre.";
+            }
+
+            return me.Followers > campaign.MaxReposterFollowers ? "You have more followers than this campaign takes." : null;
+        }
+
+        private static string FollowRefusal(ApiState s, SponsoredFollowCampaign follow, CurrentUserLegacy me)
+        {
+            if (follow.Submitter.Id == me.Id)
+            {
+                return "You can't follow your own sponsored profile.";
+            }
+
+            if (s.SponsoredFollowers.Contains((me.Id, follow.Id)))
+            {
+                return "You already follow this profile.";
+            }
+
+            return follow.CurrentFollows >= follow.TargetFollows ? "This sponsored profile has all its follows." : null;
         }
     }
 }

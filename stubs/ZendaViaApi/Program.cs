@@ -3,6 +3,8 @@
 // Each area's routes are in their own file (AccountRoutes.cs, ...); this file only lists them.
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Json;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace ZendaViaApi
@@ -24,6 +26,8 @@ namespace ZendaViaApi
             var builder = WebApplication.CreateBuilder(args);
             builder.Services.ConfigureHttpJsonOptions(o => ApiState.UseModelNames(o.SerializerOptions));
             builder.Services.AddSingleton(ApiState.FromSeed());
+            builder.Services.AddHttpContextAccessor();
+            builder.Services.AddOptions<JsonOptions>().Configure<IHttpContextAccessor>(StreamRoutes.ServeStreamUrls);
 
             var app = builder.Build();
             app.MapAccountRoutes();
@@ -31,6 +35,7 @@ namespace ZendaViaApi
             app.MapRequestRoutes();
             app.MapUserRoutes();
             app.MapPurchaseRoutes();
+            app.MapStreamRoutes();
             return app;
         }
     }

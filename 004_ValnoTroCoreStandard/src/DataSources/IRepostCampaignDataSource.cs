@@ -1,5 +1,8 @@
 using System.Threading.Tasks;
 using ZendaVia.Web.Api.Models.RepostCampaigns;
+using ZendaVia.Web.Api.Models.RepostCampaigns.Params;
+using ZendaVia.Web.Api.Models.RepostRequests;
+using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -21,5 +24,16 @@ namespace ValnoTro.Core.Standard.DataSources
 
         /// <summary>One of the campaign's free boosts.</summary>
         Task<RepostCampaignBoost> ConsumeRepostCampaignBoostAsync(ConsumeRepostCampaignBoost boost);
+
+        /// <summary>Others' campaigns to repost (the member's own among them); recommended: only those in the member's genres.</summary>
+        Task<RepostCampaignsResults> SearchCampaignsAsync(RepostCampaignSearchParams search, bool recommended);
+
+        /// <summary>Reposts the campaign's track or playlist; returns the repost, which the member may then rate.</summary>
+        Task<RepostRequest> AcceptCampaignRepostAsync(int campaignId, AcceptCampaignRepost accept);
+
+        /// <summary>A sponsored profile the member may follow for credits, or null when there is none.</summary>
+        Task<SponsoredFollowCampaign> GetSponsoredFollowAsync();
+
+        Task FollowSponsoredAsync(int sponsoredFollowId);
     }
 }

@@ -2,6 +2,9 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using ValnoTro.Core.Standard.Helpers;
 using ZendaVia.Web.Api.Models.RepostCampaigns;
+using ZendaVia.Web.Api.Models.RepostCampaigns.Params;
+using ZendaVia.Web.Api.Models.RepostRequests;
+using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -31,5 +34,16 @@ namespace ValnoTro.Core.Standard.DataSources
 
         public Task<RepostCampaignBoost> ConsumeRepostCampaignBoostAsync(ConsumeRepostCampaignBoost boost)
             => _api.PostAsync<RepostCampaignBoost>("/api/campaigns/free-boosts", boost);
+
+        public Task<RepostCampaignsResults> SearchCampaignsAsync(RepostCampaignSearchParams search, bool recommended)
+            => _api.PostAsync<RepostCampaignsResults>("/api/campaigns/search" + (recommended ? "?recommended=true" : ""), search);
+
+        public Task<RepostRequest> AcceptCampaignRepostAsync(int campaignId, AcceptCampaignRepost accept)
+            => _api.PostAsync<RepostRequest>($"/api/campaigns/{campaignId}/reposts", accept);
+
+        public Task<SponsoredFollowCampaign> GetSponsoredFollowAsync()
+            => _api.GetAsync<SponsoredFollowCampaign>("/api/sponsored-follows/next");
+
+        public Task FollowSponsoredAsync(int sponsoredFollowId) => _api.PostAsync($"/api/sponsored-follows/{sponsoredFollowId}/follows");
     }
 }

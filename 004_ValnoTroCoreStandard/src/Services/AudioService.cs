@@ -7,7 +7,8 @@ namespace ValnoTro.Core.Standard.Services
 {
     /// <summary>
     /// Plays one track's preview at a time through the device's <see cref="IAudioPlayer"/>:
-    /// Loading until the stream can play, then Playing or Paused, and Ended once closed or played out.
+    /// Loading until the stream can play, then Playing or Paused, and Ended once closed or played out;
+    /// Error when the stream can't be played.
     /// </summary>
     public class AudioService : MvxNotifyPropertyChanged, IAudioService
     {
@@ -40,7 +41,7 @@ namespace ValnoTro.Core.Standard.Services
             }
 
             State = PlayStateEnum.Loading;
-            _player.Open(track.StreamUrl, () => Prepared(track), () => Completed(track));
+            _player.Open(track.StreamUrl, () => Prepared(track), () => Completed(track), () => Failed(track));
         }
 
         public void Play()
@@ -61,7 +62,7 @@ namespace ValnoTro.Core.Standard.Services
             }
         }
 
-        /// <summary>Moves the position on; a skip past the track's length ends it.</summary>
+        /// <summary>Moves the position on; a skip past the track's length (in milliseconds) ends it.</summary>
         public void SkipBy(int seconds)
         {
             if (State != PlayStateEnum.Playing && State != PlayStateEnum.Paused)
@@ -70,7 +71,7 @@ namespace ValnoTro.Core.Standard.Services
             }
 
             var position = _player.PositionSeconds + seconds;
-            if (Track.TrackLength > 0 && position >= Track.TrackLength)
+            if (Track.TrackLength > 0 && position * 1000 >= Track.TrackLength)
             {
                 Close();
                 return;
@@ -92,6 +93,14 @@ namespace ValnoTro.Core.Standard.Services
             {
                 _player.Start();
                 State = PlayStateEnum.Playing;
+            }
+        }
+
+        private void Failed(Track track)
+        {
+            if (track == Track)
+            {
+                State = PlayStateEnum.Error;
             }
         }
 

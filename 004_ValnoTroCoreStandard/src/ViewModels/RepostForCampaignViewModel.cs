@@ -1,8 +1,144 @@
+using System.Threading.Tasks;
+using MvvmCross.Commands;
+using MvvmCross.ViewModels;
+using Newtonsoft.Json;
+using ValnoTro.Core.Standard.DataSources;
+using ValnoTro.Core.Standard.Models.NavigationObjects;
 using ValnoTro.Core.Standard.ViewModels.Base;
+using Xamarin.Forms;
+using ZendaVia.Web.Api.Models.RepostCampaigns;
+using ZendaVia.Web.Api.Models.RepostRequests;
+using ZendaVia.Web.Api.Models.Shared;
+using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 
 namespace ValnoTro.Core.Standard.ViewModels
 {
+    /// <summary>
+    /// Reposts a campaign's track or playlist, with the follows, like and comment the member picks,
+    /// and a sponsored profile to follow for credits where one is offered; then opens the rating.
+    /// </summary>
     public class RepostForCampaignViewModel : BaseViewModel
     {
+        private readonly IRepostCampaignDataSource _campaigns;
+        private SponsoredFollowCampaign _sponsoredFollow;
+        private bool _followSubmitter;
+        private bool _followArtist;
+        private bool _followSponsored;
+        private bool _trackLike;
+        private string _trackComment;
+
+        public RepostForCampaignViewModel(IRepostCampaignDataSource campaigns)
+        {
+            _campaigns = campaigns;
+            RepostCommand = new MvxAsyncCommand(RepostAsync);
+        }
+
+        public RepostCampaign RepostCampaign { get; private set; }
+
+        private CreditAmount Credits => RepostCampaign?.CreditAmount ?? new CreditAmount();
+
+        public string PaymentText => $"Earn {Credits.RepostCredits} credits for this repost";
+
+        public bool IsPaymentFee => Credits.RepostFee > 0;
+
+        public string PaymentFeeText => $"Less a {Credits.RepostFee} credit fee: you receive {Credits.RepostTotal} credits";
+
+        public string AcceptText => $"Repost for {Credits.RepostTotal} Credits";
+
+        public bool FollowSubmitter
+        {
+            get => _followSubmitter;
+            set => SetProperty(ref _followSubmitter, value);
+        }
+
+        public string FollowText => $"Follow {RepostCampaign?.Submitter?.Name}";
+
+        /// <summary>The API tells nothing of follows made before, so the switch is always offered.</summary>
+        public bool HasFollowed => false;
+
+        public string HaveFollowedText => $"You follow {RepostCampaign?.Submitter?.Name}";
+
+        public bool ShowFollowArtist => RepostCampaign?.RepostForDifferentArtist == true;
+
+        public bool FollowArtist
+        {
+            get => _followArtist;
+            set => SetProperty(ref _followArtist, value);
+        }
+
+        public string FollowArtistText => $"Follow {RepostCampaign?.TargetExternalUserName}";
+
+        public bool ShowSponsoredFollow => _sponsoredFollow != null;
+
+        public string SponsoredFollowCredits => $"+{_sponsoredFollow?.FollowerBidCredits} Credits";
+
+        public bool FollowSponsored
+        {
+            get => _followSponsored;
+            set => SetProperty(ref _followSponsored, value);
+        }
+
+        public string SponsoredFollowText => $"Follow {_sponsoredFollow?.ExternalProfileName}";
+
+        public bool TrackLike
+        {
+            get => _trackLike;
+            set => SetProperty(ref _trackLike, value);
+        }
+
+        public string LikeText => $"Like {RepostCampaign?.TargetName}";
+
+        public bool IsCommentPlusEligible => RepostCampaign?.EnableIncentivisedCommentRules == true && Credits.CommentCredits > 0;
+
+        public string CommentPlusEarnText => $"CommentPlus: earn {Credits.CommentCredits} more credits for a comment";
+
+        public string TrackComment
+        {
+            get => _trackComment;
+            set => SetProperty(ref _trackComment, value);
+        }
+
+        public IMvxAsyncCommand RepostCommand { get; }
+
+        protected override void InitFromBundle(IMvxBundle parameters)
+        {
+            if (parameters.Data.TryGetValue(nameof(RepostForCampaignNavObject), out var json))
+            {
+                RepostCampaign = JsonConvert.DeserializeObject<RepostForCampaignNavObject>(json)?.RepostCampaign;
+            }
+        }
+
+        /// <summary>Looks for a sponsored profile to offer beside the repost.</summary>
+        public override Task Initialize() => RunApiAsync(async () =>
+        {
+            _sponsoredFollow = await _campaigns.GetSponsoredFollowAsync();
+            RaisePropertyChanged(nameof(ShowSponsoredFollow));
+            RaisePropertyChanged(nameof(SponsoredFollowCredits));
+            RaisePropertyChanged(nameof(SponsoredFollowText));
+        });
+
+        private async Task RepostAsync()
+        {
+            RepostRequest repost = null;
+            var done = await RunApiAsync(async () =>
+            {
+                repost = await _campaigns.AcceptCampaignRepostAsync(RepostCampaign.Id, new AcceptCampaignRepost
+                {
+                    FollowedSubmitter = FollowSubmitter,
+                    FollowedArtist = FollowArtist,
+                    TrackLike = TrackLike,
+                    TrackComment = TrackComment
+                });
+                if (FollowSponsored && _sponsoredFollow != null)
+                {
+                    await _campaigns.FollowSponsoredAsync(_sponsoredFollow.Id);
+                }
+            });
+            if (done)
+            {
+                MessagingCenter.Send(this, "CloseRepostForCampaign");
+                MessagingCenter.Send(this, "ShowRateRepost", new RateRepostNavObject { RepostRequest = repost });
+            }
+        }
     }
 }
