@@ -18,6 +18,7 @@ namespace ValnoTro.Droid
             Mvx.IoCProvider.RegisterSingleton<IRateService>(new AndroidRateService());
             Mvx.IoCProvider.RegisterSingleton<IGoogleAnalyticsService>(new AndroidGoogleAnalyticsService());
             Mvx.IoCProvider.RegisterSingleton<IBuildInfoService>(new AndroidBuildInfoService());
+            Mvx.IoCProvider.RegisterSingleton<IAudioPlayer>(new AndroidAudioPlayer());
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace ValnoTro.Core.Standard.ViewModels
 {
     /// <summary>
     /// Reposts a campaign's track or playlist, with the follows, like and comment the member picks,
-    /// and a sponsored profile to follow for credits where one is offered; then opens the rating.
+    /// and a sponsored profile to follow for credits where one is offered; then opens the rating of the track.
     /// </summary>
     public class RepostForCampaignViewModel : BaseViewModel
     {
@@ -134,10 +134,15 @@ namespace ValnoTro.Core.Standard.ViewModels
                     await _campaigns.FollowSponsoredAsync(_sponsoredFollow.Id);
                 }
             });
-            if (done)
+            // The rating (of tracks) opens over this page, and closes both when done; a playlist's repost
+            // has no rating, so this page closes.
+            if (done && repost.IsTrack)
+            {
+                MessagingCenter.Send(this, "ShowRateRepost", new RateRepostNavObject { RepostRequest = repost });
+            }
+            else if (done)
             {
                 MessagingCenter.Send(this, "CloseRepostForCampaign");
-                MessagingCenter.Send(this, "ShowRateRepost", new RateRepostNavObject { RepostRequest = repost });
             }
         }
     }

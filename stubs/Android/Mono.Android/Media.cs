@@ -1,6 +1,7 @@
 // Stand-in for Android.Media of Mono.Android: the media player, without sound. It opens the stream
-// over HTTP and reads its length from the WAV header, then keeps the position by a clock. As on Android,
-// its events come on the thread that made it (its looper), and a reset drops any event still due.
+// over HTTP and reads its length from the WAV header, then keeps the position by a clock. Its events
+// come on the main looper (the only looper here), as on Android for a player made on the main thread;
+// a reset drops any event still due.
 using System;
 using System.Diagnostics;
 using System.Net.Http;
@@ -13,7 +14,6 @@ namespace Android.Media
     {
         private static readonly HttpClient Http = new HttpClient();
 
-        private readonly SynchronizationContext _looper = SynchronizationContext.Current;
         private readonly Stopwatch _clock = new Stopwatch();
         private string _source;
         private int _from;
@@ -116,14 +116,7 @@ namespace Android.Media
                 }
             }
 
-            if (_looper == null)
-            {
-                Run();
-            }
-            else
-            {
-                _looper.Post(_ => Run(), null);
-            }
+            Android.OS.Looper.MainLooper.Thread.Post(_ => Run(), null);
         }
 
         public class ErrorEventArgs : EventArgs
