@@ -19,6 +19,7 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
         private object _selectedItem;
         private bool _isRefreshing;
         private int _total;
+        private int _refreshes;
 
         protected BaseListViewModel()
         {
@@ -51,11 +52,18 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
         /// <summary>The items from offset on, at most fetch of them, and how many there are in all.</summary>
         protected abstract Task<(IEnumerable<TItem> Items, int Total)> LoadPageAsync(int offset, int fetch);
 
+        /// <summary>Loads the first page again; when refreshes overlap, the last one started fills the list.</summary>
         protected async Task RefreshAsync()
         {
+            var refresh = ++_refreshes;
             await RunApiAsync(async () =>
             {
                 var page = await LoadPageAsync(0, PageSize);
+                if (refresh != _refreshes)
+                {
+                    return;
+                }
+
                 ListItems.Clear();
                 foreach (var item in page.Items)
                 {
