@@ -68,6 +68,7 @@ namespace ZendaViaApi
 
                     var active = s.Campaigns.Where(c => c.RepostCampaignState.text == "Active").ToList();
                     var others = active.Where(c => c.Submitter.Id != me.Id).ToList();
+                    RequestRoutes.ExpireOverdue(s);
                     var pending = s.Requests.Where(r => r.RepostRequestState.text == "Pending").ToList();
                     me.ActiveCampaignsCount = active.Count - others.Count;
                     me.AllActiveCampaignsCount = others.Count;

@@ -6,6 +6,7 @@ using Microsoft.AspNetCore.Http;
 using ZendaVia.Web.Api.Models.BaseTypes;
 using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Users;
+using ZendaVia.Web.Api.Models.Users.Params;
 
 namespace ZendaViaApi
 {
@@ -80,6 +81,37 @@ namespace ZendaViaApi
                     repost.LastModified = now;
                     me.LastRepostRemovedTime = now;
                     return Results.NoContent();
+                }
+            });
+
+            // The other members whose name or a genre holds the text; recommended first: those who
+            // share most genres with the member, then the best reputed.
+            app.MapPost("/api/users/search", (UserSearchParamsV2 search, HttpContext http, ApiState s) =>
+            {
+                lock (s)
+                {
+                    var me = s.SignedIn(http);
+                    if (me == null)
+                    {
+                        return ApiState.NotSignedIn();
+                    }
+
+                    var text = search.NameOrGenre?.Trim() ?? "";
+                    var found = s.Members
+                        .Where(m => m.Id != me.Id
+                            && (search.Filter != UserFilterEnum.AcceptingSubmissions || m.AcceptingSubmissions)
+                            && (m.Name.Contains(text, StringComparison.OrdinalIgnoreCase)
+                                || m.Genres.Any(g => g.Contains(text, StringComparison.OrdinalIgnoreCase))))
+                        .OrderByDescending(m => m.Genres.Intersect(me.Genres).Count())
+                        .ThenByDescending(m => m.ReputationScore)
+                        .ToList();
+                    return Results.Ok(new PagedResultSet<User>
+                    {
+                        Total = found.Count,
+                        Offset = search.Offset,
+                        Fetch = search.Fetch,
+                        Results = found.Skip(search.Offset).Take(search.Fetch).Select(ApiState.Copy<User>).ToList()
+                    });
                 }
             });
         }

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using ZendaVia.Web.Api.Models.BaseTypes;
 using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Users;
+using ZendaVia.Web.Api.Models.Users.Params;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -15,5 +16,8 @@ namespace ValnoTro.Core.Standard.DataSources
 
         /// <summary>Takes one of the signed-in member's reposts off their page.</summary>
         Task RemoveRepostAsync(int userId, int repostRequestId);
+
+        /// <summary>The other members that match the search, one page of them.</summary>
+        Task<PagedResultSet<User>> SearchUsersAsync(UserSearchParamsV2 search);
     }
 }

@@ -4,6 +4,7 @@ using ValnoTro.Core.Standard.Helpers;
 using ZendaVia.Web.Api.Models.BaseTypes;
 using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Users;
+using ZendaVia.Web.Api.Models.Users.Params;
 
 namespace ValnoTro.Core.Standard.DataSources
 {
@@ -24,5 +25,8 @@ namespace ValnoTro.Core.Standard.DataSources
 
         public Task RemoveRepostAsync(int userId, int repostRequestId)
             => _api.SendAsync<object>(HttpMethod.Delete, $"/api/users/{userId}/reposts/{repostRequestId}", null);
+
+        public Task<PagedResultSet<User>> SearchUsersAsync(UserSearchParamsV2 search)
+            => _api.PostAsync<PagedResultSet<User>>("/api/users/search", search);
     }
 }
