@@ -13,14 +13,10 @@ namespace ValnoTro.Core.Standard.ViewModels
     /// Accepts a repost request, with the follows, like and comment the member chooses; then the repost
     /// is rated. A request that can't be accepted closes the page after its message.
     /// </summary>
-    public class AcceptRepostRequestViewModel : BaseViewModel
+    public class AcceptRepostRequestViewModel : BaseRepostViewModel
     {
         private readonly IRepostRequestDataSource _repostRequestDataSource;
         private RepostRequest _repostRequest;
-        private bool _followSubmitter;
-        private bool _followArtist;
-        private bool _trackLike;
-        private string _trackComment;
 
         public AcceptRepostRequestViewModel(IRepostRequestDataSource repostRequestDataSource)
         {
@@ -54,27 +50,12 @@ namespace ValnoTro.Core.Standard.ViewModels
             private set => SetProperty(ref _repostRequest, value);
         }
 
-        /// <summary>Whether the member already follows the submitter: the API tells no follow state, so the switch is always offered.</summary>
-        public bool HasFollowed => false;
-
-        public bool FollowSubmitter
-        {
-            get => _followSubmitter;
-            set => SetProperty(ref _followSubmitter, value);
-        }
-
         public string FollowText => $"Follow {RepostRequest?.Submitter?.Name}";
 
         public string HaveFollowedText => $"You already follow {RepostRequest?.Submitter?.Name}";
 
         /// <summary>The track or playlist is another artist's than the submitter's.</summary>
         public bool ShowFollowArtist => RepostRequest?.RepostForDifferentArtist == true;
-
-        public bool FollowArtist
-        {
-            get => _followArtist;
-            set => SetProperty(ref _followArtist, value);
-        }
 
         public string FollowArtistText => ShowFollowArtist ? $"Follow {RepostRequest.TargetExternalUserName}" : null;
 
@@ -83,27 +64,13 @@ namespace ValnoTro.Core.Standard.ViewModels
 
         public string SponsoredFollowCredits => null;
 
-        public bool FollowSponsored { get; set; }
-
         public string SponsoredFollowText => null;
-
-        public bool TrackLike
-        {
-            get => _trackLike;
-            set => SetProperty(ref _trackLike, value);
-        }
 
         public string LikeText => RepostRequest?.IsPlaylist == true ? "Like the playlist" : "Like the track";
 
         public bool IsCommentPlusEligible => RepostRequest?.CreditAmount?.CommentCredits > 0;
 
         public string CommentPlusEarnText => IsCommentPlusEligible ? $"Earn {RepostRequest.CreditAmount.CommentCredits} more credits with a comment (on SoundCloud)" : null;
-
-        public string TrackComment
-        {
-            get => _trackComment;
-            set => SetProperty(ref _trackComment, value);
-        }
 
         public string AcceptText => $"Repost +{RepostRequest?.CreditAmount?.RepostTotal} credits";
 

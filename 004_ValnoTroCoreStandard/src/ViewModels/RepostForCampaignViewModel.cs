@@ -17,15 +17,10 @@ namespace ValnoTro.Core.Standard.ViewModels
     /// Reposts a campaign's track or playlist, with the follows, like and comment the member picks,
     /// and a sponsored profile to follow for credits where one is offered; then opens the rating of the track.
     /// </summary>
-    public class RepostForCampaignViewModel : BaseViewModel
+    public class RepostForCampaignViewModel : BaseRepostViewModel
     {
         private readonly IRepostCampaignDataSource _campaigns;
         private SponsoredFollowCampaign _sponsoredFollow;
-        private bool _followSubmitter;
-        private bool _followArtist;
-        private bool _followSponsored;
-        private bool _trackLike;
-        private string _trackComment;
 
         public RepostForCampaignViewModel(IRepostCampaignDataSource campaigns)
         {
@@ -45,26 +40,11 @@ namespace ValnoTro.Core.Standard.ViewModels
 
         public string AcceptText => $"Repost for {Credits.RepostTotal} Credits";
 
-        public bool FollowSubmitter
-        {
-            get => _followSubmitter;
-            set => SetProperty(ref _followSubmitter, value);
-        }
-
         public string FollowText => $"Follow {RepostCampaign?.Submitter?.Name}";
-
-        /// <summary>The API tells nothing of follows made before, so the switch is always offered.</summary>
-        public bool HasFollowed => false;
 
         public string HaveFollowedText => $"You follow {RepostCampaign?.Submitter?.Name}";
 
         public bool ShowFollowArtist => RepostCampaign?.RepostForDifferentArtist == true;
-
-        public bool FollowArtist
-        {
-            get => _followArtist;
-            set => SetProperty(ref _followArtist, value);
-        }
 
         public string FollowArtistText => $"Follow {RepostCampaign?.TargetExternalUserName}";
 
@@ -72,31 +52,13 @@ namespace ValnoTro.Core.Standard.ViewModels
 
         public string SponsoredFollowCredits => $"+{_sponsoredFollow?.FollowerBidCredits} Credits";
 
-        public bool FollowSponsored
-        {
-            get => _followSponsored;
-            set => SetProperty(ref _followSponsored, value);
-        }
-
         public string SponsoredFollowText => $"Follow {_sponsoredFollow?.ExternalProfileName}";
-
-        public bool TrackLike
-        {
-            get => _trackLike;
-            set => SetProperty(ref _trackLike, value);
-        }
 
         public string LikeText => $"Like {RepostCampaign?.TargetName}";
 
         public bool IsCommentPlusEligible => RepostCampaign?.EnableIncentivisedCommentRules == true && Credits.CommentCredits > 0;
 
         public string CommentPlusEarnText => $"CommentPlus: earn {Credits.CommentCredits} more credits for a comment";
-
-        public string TrackComment
-        {
-            get => _trackComment;
-            set => SetProperty(ref _trackComment, value);
-        }
 
         public IMvxAsyncCommand RepostCommand { get; }
 
