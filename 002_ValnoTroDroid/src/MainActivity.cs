@@ -69,6 +69,7 @@ namespace ValnoTro.Droid
         public const string NotificationChannel = "gallaren_channel";
 
         private ICallbackManager _facebookCallbackManager;
+        private EventHandler<UserRespondedEventArgs> _userResponded;
         public static global::Android.App.Application AndroidApplication;
 
         protected override void OnCreate(Bundle bundle)
@@ -101,7 +102,7 @@ namespace ValnoTro.Droid
             appService.Init(this);
 
             InterceptAuditBase intercept = AndroidInterceptAudit.Instance;
-            intercept.UserResponded += (sender, e) =>
+            intercept.UserResponded += _userResponded = (sender, e) =>
             {
                 var buildInfo = Mvx.IoCProvider.Resolve<IBuildInfoService>();
                 var accountDataSource = Mvx.IoCProvider.Resolve<IAccountDataSource>() as IAccountDataSource;
@@ -267,6 +268,7 @@ namespace ValnoTro.Droid
         protected override void OnDestroy()
         {
             Analytics.TrackEvent("App destroyed");
+            AndroidInterceptAudit.Instance.UserResponded -= _userResponded;
             base.OnDestroy();
         }
 

@@ -154,7 +154,7 @@ namespace ValnoTro.Core.Forms.Pages
             // Selecting the first tab means the next session starts there.
             if (Children.Any())
             {
-                SelectedItem = Children.First();
+                CurrentPage = Children.First();
             }
 
             if (Navigation.ModalStack.Any())

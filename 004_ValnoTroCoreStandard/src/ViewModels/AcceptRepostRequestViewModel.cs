@@ -10,15 +10,16 @@ using ZendaVia.Web.Api.Models.RepostRequests;
 namespace ValnoTro.Core.Standard.ViewModels
 {
     /// <summary>
-    /// Accepts a repost request, with the follows, like and comment the member chooses; then the repost
-    /// is rated. A request that can't be accepted closes the page after its message.
+    /// Accepts a repost request, with the follows, like and comment the member chooses, and the sponsored
+    /// follow where one is offered; then the repost is rated. A request that can't be accepted closes the page after its message.
     /// </summary>
     public class AcceptRepostRequestViewModel : BaseRepostViewModel
     {
         private readonly IRepostRequestDataSource _repostRequestDataSource;
         private RepostRequest _repostRequest;
 
-        public AcceptRepostRequestViewModel(IRepostRequestDataSource repostRequestDataSource)
+        public AcceptRepostRequestViewModel(IRepostRequestDataSource repostRequestDataSource, IRepostCampaignDataSource campaigns)
+            : base(campaigns)
         {
             _repostRequestDataSource = repostRequestDataSource;
             AcceptCommand = new MvxAsyncCommand(async () =>
@@ -31,7 +32,11 @@ namespace ValnoTro.Core.Standard.ViewModels
                     TrackComment = TrackComment
                 };
                 RepostRequest accepted = null;
-                if (await RunApiAsync(async () => accepted = await _repostRequestDataSource.AcceptRequest(RepostRequest.Id, accept)))
+                if (await RunApiAsync(async () =>
+                {
+                    accepted = await _repostRequestDataSource.AcceptRequest(RepostRequest.Id, accept);
+                    await FollowSponsoredIfChosenAsync();
+                }))
                 {
                     // This page stays under the rating, whose close pops every modal.
                     MessagingCenter.Send(this, "ShowRateRepost", new RateRepostNavObject { RepostRequest = accepted });
@@ -58,13 +63,6 @@ namespace ValnoTro.Core.Standard.ViewModels
         public bool ShowFollowArtist => RepostRequest?.RepostForDifferentArtist == true;
 
         public string FollowArtistText => ShowFollowArtist ? $"Follow {RepostRequest.TargetExternalUserName}" : null;
-
-        /// <summary>No sponsored follow is offered: the API names no offer for a request, nor a way to take one.</summary>
-        public bool ShowSponsoredFollow => false;
-
-        public string SponsoredFollowCredits => null;
-
-        public string SponsoredFollowText => null;
 
         public string LikeText => RepostRequest?.IsPlaylist == true ? "Like the playlist" : "Like the track";
 

@@ -79,10 +79,17 @@ namespace ValnoTro.Core.Standard.ViewModels
 
         /// <summary>
         /// Loads the member, then the first page of their reposts, and calls onLoaded with the member
-        /// (null when the API failed, which the Message tells). onError gets any other fault.
+        /// (null when the API failed, which the Message tells, or when no session is stored). onError
+        /// gets any other fault.
         /// </summary>
         public async void LoadUser(Action<User> onLoaded, Action<Exception> onError)
         {
+            if (SettingsStorage.Token == null)
+            {
+                onLoaded?.Invoke(null);
+                return;
+            }
+
             try
             {
                 var loaded = await RunApiAsync(async () =>

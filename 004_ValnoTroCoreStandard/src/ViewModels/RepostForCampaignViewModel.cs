@@ -9,7 +9,6 @@ using Xamarin.Forms;
 using ZendaVia.Web.Api.Models.RepostCampaigns;
 using ZendaVia.Web.Api.Models.RepostRequests;
 using ZendaVia.Web.Api.Models.Shared;
-using ZendaVia.Web.Api.Models.SponsoredFollowCampaigns;
 
 namespace ValnoTro.Core.Standard.ViewModels
 {
@@ -20,9 +19,9 @@ namespace ValnoTro.Core.Standard.ViewModels
     public class RepostForCampaignViewModel : BaseRepostViewModel
     {
         private readonly IRepostCampaignDataSource _campaigns;
-        private SponsoredFollowCampaign _sponsoredFollow;
 
         public RepostForCampaignViewModel(IRepostCampaignDataSource campaigns)
+            : base(campaigns)
         {
             _campaigns = campaigns;
             RepostCommand = new MvxAsyncCommand(RepostAsync);
@@ -48,12 +47,6 @@ namespace ValnoTro.Core.Standard.ViewModels
 
         public string FollowArtistText => $"Follow {RepostCampaign?.TargetExternalUserName}";
 
-        public bool ShowSponsoredFollow => _sponsoredFollow != null;
-
-        public string SponsoredFollowCredits => $"+{_sponsoredFollow?.FollowerBidCredits} Credits";
-
-        public string SponsoredFollowText => $"Follow {_sponsoredFollow?.ExternalProfileName}";
-
         public string LikeText => $"Like {RepostCampaign?.TargetName}";
 
         public bool IsCommentPlusEligible => RepostCampaign?.EnableIncentivisedCommentRules == true && Credits.CommentCredits > 0;
@@ -70,15 +63,6 @@ namespace ValnoTro.Core.Standard.ViewModels
             }
         }
 
-        /// <summary>Looks for a sponsored profile to offer beside the repost.</summary>
-        public override Task Initialize() => RunApiAsync(async () =>
-        {
-            _sponsoredFollow = await _campaigns.GetSponsoredFollowAsync();
-            RaisePropertyChanged(nameof(ShowSponsoredFollow));
-            RaisePropertyChanged(nameof(SponsoredFollowCredits));
-            RaisePropertyChanged(nameof(SponsoredFollowText));
-        });
-
         private async Task RepostAsync()
         {
             RepostRequest repost = null;
@@ -91,10 +75,7 @@ namespace ValnoTro.Core.Standard.ViewModels
                     TrackLike = TrackLike,
                     TrackComment = TrackComment
                 });
-                if (FollowSponsored && _sponsoredFollow != null)
-                {
-                    await _campaigns.FollowSponsoredAsync(_sponsoredFollow.Id);
-                }
+                await FollowSponsoredIfChosenAsync();
             });
             // The rating (of tracks) opens over this page, and closes both when done; a playlist's repost
             // has no rating, so this page closes.

@@ -97,12 +97,17 @@ namespace Android.Media
             _source = null;
         }
 
+        /// <summary>The end, once the clock reaches it: a timer can fire a little early, and then waits out the rest.</summary>
         private void Completed()
         {
             if (_clock.IsRunning && CurrentPosition >= Duration)
             {
                 Pause();
                 Completion?.Invoke(this, EventArgs.Empty);
+            }
+            else if (_clock.IsRunning)
+            {
+                Start();
             }
         }
 

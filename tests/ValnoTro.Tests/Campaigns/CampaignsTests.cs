@@ -166,7 +166,7 @@ namespace ValnoTro.Tests.Campaigns
         }
 
         [Fact]
-        public void PlayPauseSkipAndCloseChangeThePlayersState()
+        public void PlayPauseSkipCloseAndTheEndChangeThePlayersState()
         {
             using var app = BootedApp.Start(member: 1);
             var (page, vm) = Browse(app);
@@ -201,6 +201,12 @@ namespace ValnoTro.Tests.Campaigns
                 Enumerable.Range(0, 7).ToList().ForEach(_ => Tap(app, player, "SkipImage"));
                 Assert.Equal(PlayStateEnum.Ended, audio.State);
             });
+
+            // Left to play out from its last second, the track ends on its own.
+            app.OnMain(() => vm.PlayCommand.Execute(item));
+            app.WaitUntil(() => audio.State == PlayStateEnum.Playing, "the track playing once more");
+            app.OnMain(() => Mvx.IoCProvider.Resolve<IAudioPlayer>().SeekTo(200));
+            app.WaitUntil(() => audio.State == PlayStateEnum.Ended && item.IsStopped, "the track played out");
         }
 
         private static (CampaignsPage Page, CampaignsViewModel ViewModel) Browse(BootedApp app)

@@ -10,6 +10,7 @@ using AuditApp.Common;
 using MvvmCross.IoC;
 using ValnoTro.Core.Forms.Pages;
 using ValnoTro.Core.Standard.Statics;
+using ValnoTro.Core.Standard.ViewModels.Base;
 using ValnoTro.Droid;
 using ValnoTro.Host;
 using ValnoTro.Tests.Api;
@@ -113,6 +114,14 @@ namespace ValnoTro.Tests.Droid
             }
 
             OnMain(() => { });
+        }
+
+        /// <summary>Signed out, no tab's view model asked the API for anything: none is busy, none shows a message.</summary>
+        public void AssertTabsLoadedNothing()
+        {
+            var tabs = OnMain(() => RootPage.Children.Select(tab => (BaseViewModel)((tab as NavigationPage)?.RootPage ?? tab).BindingContext).ToList());
+            WaitUntil(() => tabs.All(tab => !tab.IsBusy), "the tabs idle");
+            Assert.All(tabs, tab => Assert.Null(tab.Message));
         }
 
         /// <summary>The user leaves for another app and comes back: MainActivity pauses, then resumes.</summary>

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Content;
 using AuditApp.Android;
+using FFImageLoading.Forms;
 using MvvmCross;
 using MvvmCross.Forms.Views;
 using ValnoTro.Core.Forms.Pages;
@@ -36,7 +39,18 @@ namespace ValnoTro.Tests.Droid
                 Assert.All(tabs, tab => Assert.Equal(tab.GetType().Name.Replace("Page", "ViewModel"), ((IMvxPage)tab).DataContext.GetType().Name));
                 Assert.Same(app.RootPage.Children[0], app.RootPage.CurrentPage);
                 Assert.Equal(member == null, app.TopPage is LoginPage);
+
+                // The root's toolbar, the tabs and the list's placeholder show the head's drawables.
+                var cell = (Element)Descendants(tabs[0]).OfType<ListView>().Single().ItemTemplate.CreateContent();
+                var images = tabs.Select(tab => tab.IconImageSource).Append(app.RootPage.ToolbarItems.Single().IconImageSource)
+                    .Append(Descendants(cell).OfType<CachedImage>().Single().LoadingPlaceholder);
+                Assert.All(images, image => Assert.NotNull(typeof(Resource.Drawable).GetField(Path.GetFileNameWithoutExtension(((FileImageSource)image).File))));
             });
+            if (member == null)
+            {
+                app.LeaveAndReturn();
+                app.AssertTabsLoadedNothing();
+            }
         }
 
         [Fact]
@@ -84,6 +98,10 @@ namespace ValnoTro.Tests.Droid
         public void TheFeedbackEmailTellsWhoSentItFromWhichVersionAndDevice(int? member, string sender)
         {
             using var app = BootedApp.Start(member);
+            // Closed with back and opened again in the same process: the answer is still sent once.
+            var first = app.Activity;
+            Relaunch(app);
+            app.WaitUntil(() => app.Activity != first, "the app opened again");
             var output = new StringWriter();
             var stdout = Console.Out;
             Console.SetOut(TextWriter.Synchronized(output));
@@ -98,7 +116,7 @@ namespace ValnoTro.Tests.Droid
 
             var buildInfo = Mvx.IoCProvider.Resolve<IBuildInfoService>();
             var email = output.ToString();
-            Assert.Contains("To: feedback@mobile-app.example", email);
+            Assert.Single(Regex.Matches(email, "To: feedback@mobile-app.example"));
             Assert.Contains("Love the new tabs", email);
             Assert.Contains(sender, email);
             Assert.Contains($"Sent from Version {buildInfo.GetVersionNumber()} running on {buildInfo.DeviceName()}", email);
@@ -150,6 +168,9 @@ namespace ValnoTro.Tests.Droid
 
             app.WaitUntil(() => SettingsStorage.User.Name == "Nova Lane-Okoro", "the member reloaded");
         }
+
+        private static IEnumerable<Element> Descendants(Element element)
+            => ((IElementController)element).LogicalChildren.SelectMany(child => Descendants(child).Prepend(child));
 
         /// <summary>A tap on a push notification: MainActivity, on top and singleTop, gets the intent.</summary>
         private static void Tap(BootedApp app, string pushType, string url)

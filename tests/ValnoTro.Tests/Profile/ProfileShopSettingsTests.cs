@@ -143,16 +143,26 @@ namespace ValnoTro.Tests.Profile
         }
 
         [Fact]
-        public void LoggingOutForgetsTheSessionAndShowsTheLogin()
+        public void LoggingOutForgetsTheSessionAndShowsTheLoginOverTheFirstTabEachTime()
         {
             using var app = BootedApp.Start(member: 1);
-            var settings = OpenSettings(app);
+            for (var time = 1; time <= 2; time++)
+            {
+                var requests = ShowTab<RepostRequestsPage>(app).ViewModel;
+                app.WaitUntil(() => requests.ListItems.Count == 1 && !requests.IsBusy, "the requests");
+                var settings = OpenSettings(app);
 
-            app.OnMain(() => settings.LogOutCommand.Execute(null));
+                app.OnMain(() => settings.LogOutCommand.Execute(null));
 
-            app.WaitUntil(() => app.TopPage is LoginPage, "the login");
-            Assert.Null(SettingsStorage.Token);
-            Assert.Null(SettingsStorage.User);
+                app.WaitUntil(() => app.TopPage is LoginPage, "the login");
+                Assert.Null(SettingsStorage.Token);
+                Assert.Null(SettingsStorage.User);
+                Assert.Same(app.RootPage.Children[0], app.OnMain(() => app.RootPage.CurrentPage));
+                app.AssertTabsLoadedNothing();
+
+                app.OnMain(() => ((LoginPage)app.TopPage).ViewModel.SoundcloudLoginCommand.Execute(null));
+                app.WaitUntil(() => app.TopPage is CampaignsPage, "signed in again");
+            }
         }
 
         [Fact]

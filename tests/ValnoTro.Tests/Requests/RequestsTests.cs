@@ -151,7 +151,7 @@ namespace ValnoTro.Tests.Requests
         }
 
         [Fact]
-        public void AcceptingMovesTheCreditsThenTheRatingClosesBothPagesAndTheRequestLeavesTheList()
+        public void AcceptingMovesTheCreditsWithTheSponsoredFollowsThenTheRatingClosesBothPagesAndTheRequestLeavesTheList()
         {
             using var app = BootedApp.Start(member: 1);
             var requests = ShowTab<RepostRequestsPage>(app, RequestsTab).ViewModel;
@@ -160,9 +160,11 @@ namespace ValnoTro.Tests.Requests
             app.OnMain(() => requests.RepostCommand.Execute(requests.ListItems[0]));
             app.WaitUntil(() => app.TopPage is AcceptRepostRequestPage, "the accept page");
             var accept = ((AcceptRepostRequestPage)app.OnMain(() => app.TopPage)).ViewModel;
+            app.WaitUntil(() => accept.ShowSponsoredFollow, "the sponsored follow offered");
             app.OnMain(() =>
             {
-                Assert.Equal(("Repost +9 credits", true), (accept.AcceptText, accept.IsCommentPlusEligible));
+                Assert.Equal(("Repost +9 credits", true, "Follow Kai Sato"), (accept.AcceptText, accept.IsCommentPlusEligible, accept.SponsoredFollowText));
+                accept.FollowSponsored = true;
                 accept.TrackComment = "Lovely late-night groove";
                 accept.AcceptCommand.Execute(null);
             });
@@ -170,7 +172,7 @@ namespace ValnoTro.Tests.Requests
 
             var request = app.Api.State.Requests.Single(r => r.Id == 21);
             Assert.Equal(("Accepted", "Lovely late-night groove"), (request.RepostRequestState.text, request.TrackComment));
-            Assert.Equal((250 + 9 + 2, 90), (app.Api.State.Member(1).StandardCredits, app.Api.State.Member(2).StandardCredits));
+            Assert.Equal((250 + 9 + 2 + 3, 90), (app.Api.State.Member(1).StandardCredits, app.Api.State.Member(2).StandardCredits));
 
             var rate = ((RateRepostPage)app.OnMain(() => app.TopPage)).ViewModel;
             app.OnMain(() => rate.RateCommand.Execute("8"));

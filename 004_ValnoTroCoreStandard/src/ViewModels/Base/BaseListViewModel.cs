@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
+using ValnoTro.Core.Standard.Statics;
 using Xamarin.Forms.Extended;
 
 namespace ValnoTro.Core.Standard.ViewModels.Base
@@ -52,9 +53,18 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
         /// <summary>The items from offset on, at most fetch of them, and how many there are in all.</summary>
         protected abstract Task<(IEnumerable<TItem> Items, int Total)> LoadPageAsync(int offset, int fetch);
 
-        /// <summary>Loads the first page again; when refreshes overlap, the last one started fills the list.</summary>
+        /// <summary>
+        /// Loads the first page again while a session is stored; when refreshes overlap, the last one
+        /// started fills the list.
+        /// </summary>
         protected async Task RefreshAsync()
         {
+            if (SettingsStorage.Token == null)
+            {
+                IsRefreshing = false;
+                return;
+            }
+
             var refresh = ++_refreshes;
             await RunApiAsync(async () =>
             {
