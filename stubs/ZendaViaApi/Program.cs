@@ -1,5 +1,6 @@
-// Stand-in for the ZendaVia web API server (and SoundCloud's sign-in page), which can't be had: a
-// minimal API on the framework's own server whose state lives in memory, seeded from seed.json.
+// Stand-in for the ZendaVia web API server (and SoundCloud's sign-in page, and the web site's pages
+// the app opens), which can't be had: a minimal API on the framework's own server whose state lives
+// in memory, seeded from seed.json.
 // Each area's routes are in their own file (AccountRoutes.cs, ...); this file only lists them.
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -36,6 +37,7 @@ namespace ZendaViaApi
             app.MapUserRoutes();
             app.MapPurchaseRoutes();
             app.MapStreamRoutes();
+            app.MapSiteRoutes();
             return app;
         }
     }

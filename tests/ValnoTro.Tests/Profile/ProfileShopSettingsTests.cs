@@ -129,17 +129,21 @@ namespace ValnoTro.Tests.Profile
         }
 
         [Fact]
-        public void TheGettingStartedGuideOpensAtItsAddressOnTheSite()
+        public void TheGettingStartedGuideOpensAndLoadsAtItsAddressOnTheSite()
         {
             using var app = BootedApp.Start(member: 1);
             ApiSettings.SiteUrl = ApiSettings.BaseUrl;
             var settings = OpenSettings(app);
+            WebNavigatedEventArgs loaded = null;
 
-            app.OnMain(() => settings.GettingStartedCommand.Execute(null));
+            app.OnMain(() =>
+            {
+                ((NavigationPage)app.TopPage.Parent).Pushed += (sender, e) => ((WebViewerPage)e.Page).FindByName<CustomWebView>("WebView").Navigated += (_, n) => loaded = n;
+                settings.GettingStartedCommand.Execute(null);
+            });
 
-            app.WaitUntil(() => app.TopPage is WebViewerPage, "the guide");
-            var url = app.OnMain(() => ((UrlWebViewSource)((WebViewerPage)app.TopPage).FindByName<CustomWebView>("WebView").Source).Url);
-            Assert.Equal(ApiSettings.BaseUrl + "/blog/getting-started-with-repostexchange", url);
+            app.WaitUntil(() => loaded != null, "the guide");
+            Assert.Equal((ApiSettings.BaseUrl + "/blog/getting-started-with-repostexchange", WebNavigationResult.Success), (loaded.Url, loaded.Result));
         }
 
         [Fact]
