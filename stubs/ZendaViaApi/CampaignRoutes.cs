@@ -25,7 +25,8 @@ namespace ZendaViaApi
         private static void MapBrowseRoutes(WebApplication app)
         {
             // Browse: campaigns by state, genre (part of the name), paying at least the member's own
-            // rate (OnlyMaxCredits) and, when recommended, in the member's genres; newest listed first.
+            // rate (OnlyMaxCredits) and, when recommended, others' campaigns in the member's genres;
+            // newest listed first.
             app.MapPost("/api/campaigns/search", (RepostCampaignSearchParams search, bool? recommended, HttpContext http, ApiState s) =>
             {
                 lock (s)
@@ -40,7 +41,7 @@ namespace ZendaViaApi
                         .Where(c => InFilter(c, search.Filter))
                         .Where(c => string.IsNullOrEmpty(search.Genre) || c.TargetGenre.Contains(search.Genre.Trim(), StringComparison.OrdinalIgnoreCase))
                         .Where(c => !search.OnlyMaxCredits || c.CreditAmount.RepostCredits >= me.StandardCreditCost)
-                        .Where(c => recommended != true || me.Genres.Contains(c.TargetGenre))
+                        .Where(c => recommended != true || (c.Submitter.Id != me.Id && me.Genres.Contains(c.TargetGenre)))
                         .OrderBy(c => search.Direction == SortDirectionEnum.Asc ? c.ListTime.Ticks : -c.ListTime.Ticks)
                         .ToList();
                     return Results.Ok(new RepostCampaignsResults
@@ -189,9 +190,9 @@ namespace ZendaViaApi
                 }
             });
 
-            // A campaign for one of the member's tracks or playlists, its budget reserved from the
-            // member's credits. Where the member stopped a campaign for the same one, that campaign
-            // runs again with the new budget added to what it spent.
+            // A campaign for one of the member's tracks or playlists, within the plan's active campaigns
+            // and budget, its budget reserved from the member's credits. Where the member stopped a
+            // campaign for the same one, that campaign runs again with the new budget added to what it spent.
             app.MapPost("/api/campaigns", (NewRepostCampaign start, HttpContext http, ApiState s) =>
             {
                 lock (s)
@@ -217,6 +218,16 @@ namespace ZendaViaApi
                     if (CustomRulesRefused(me, start))
                     {
                         return ApiState.Error(StatusCodes.Status403Forbidden, CustomRulesRefusal);
+                    }
+
+                    if (s.Campaigns.Count(c => c.Submitter.Id == me.Id && c.RepostCampaignState.text == "Active") >= me.SubscriptionPlan.ActiveCampaignLimit)
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, $"Your plan's limit of active campaigns ({me.SubscriptionPlan.ActiveCampaignLimit}) is reached.");
+                    }
+
+                    if (start.MaxStandardCreditSpend > me.SubscriptionPlan.MaxCampaignBudget)
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, $"Your plan allows a budget of at most {me.SubscriptionPlan.MaxCampaignBudget} credits.");
                     }
 
                     if (start.MaxStandardCreditSpend < me.StandardCreditCost)

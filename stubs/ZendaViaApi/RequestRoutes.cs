@@ -134,6 +134,16 @@ namespace ZendaViaApi
                     }
 
                     ExpireOverdue(s);
+                    if (s.Requests.Count(r => r.Submitter.Id == me.Id && r.RepostRequestState.text == "Pending") >= me.SubscriptionPlan.MaxPendingRequests)
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, $"Your plan's limit of requests waiting for an answer ({me.SubscriptionPlan.MaxPendingRequests}) is reached.");
+                    }
+
+                    if (!me.EmailConfirmed)
+                    {
+                        return ApiState.Error(StatusCodes.Status403Forbidden, "Please confirm your e-mail address before requesting reposts.");
+                    }
+
                     me.StandardCredits -= cost;
                     var now = DateTime.UtcNow;
                     var created = new RepostRequest

@@ -43,9 +43,10 @@ namespace ValnoTro.Tests.Campaigns
             app.OnMain(() => search.Text = "");
             app.WaitUntil(() => vm.ListItems.Count == 4, "all campaigns again");
 
-            // The member's genres are House and Techno; only campaign 11 pays their rate of 10.
+            // The member's genres are House and Techno: the one campaign in them is their own, which is
+            // not recommended to them. Only campaign 11 pays their rate of 10.
             app.OnMain(() => vm.ShowRecommended = true);
-            app.WaitUntil(() => Ids(app, vm).SequenceEqual(new[] { 11 }) && vm.ShowFilterText == "Recommended", "the recommended campaigns");
+            app.WaitUntil(() => !vm.IsBusy && vm.ListItems.Count == 0 && vm.ShowFilterText == "Recommended", "no campaign recommended");
             app.OnMain(() => vm.ShowRecommended = false);
             app.WaitUntil(() => vm.ListItems.Count == 4, "all campaigns again");
             app.OnMain(() => vm.ShowEarningRange = true);

@@ -59,13 +59,7 @@ namespace ValnoTro.Tests.Campaigns
         {
             using var app = BootedApp.Start(member: 1);
             var page = ShowMyCampaigns(app);
-
-            app.OnMain(() => page.ViewModel.StartCommand.Execute(null));
-            app.WaitUntil(() => app.TopPage is SelectTrackPage select && select.ViewModel.ListItems.Count == 2, "the member's tracks");
-            var tracks = (SelectTrackPage)app.OnMain(() => app.TopPage);
-            app.OnMain(() => tracks.ViewModel.SelectCommand.Execute(tracks.ViewModel.ListItems.Single(i => i.Track.Id == 102)));
-            app.WaitUntil(() => app.TopPage is ConfigureCampaignPage, "the campaign's settings");
-            var configure = (ConfigureCampaignPage)app.OnMain(() => app.TopPage);
+            var configure = StartFromTrack(app, page, 102);
             app.WaitUntil(() => configure.ViewModel.BudgetText == "Budget in credits (you have 250)", "the balance");
 
             app.OnMain(() => configure.ViewModel.MaxStandardCreditSpend = 300);
@@ -80,6 +74,22 @@ namespace ValnoTro.Tests.Campaigns
             var started = page.ViewModel.ListItems.Single(i => i.Track.Id == 102).RepostCampaign;
             Assert.Equal((100, 100, "Active"), (started.MaxStandardCreditSpend, started.StandardCreditSpendLeft, started.RepostCampaignState.text));
             Assert.Equal(150, Credits(app, 1));
+        }
+
+        /// <summary>Member 2's Free plan runs one campaign, which runs already; member 3's allows a budget of 500.</summary>
+        [Theory]
+        [InlineData(2, 201, 50, "Your plan's limit of active campaigns (1) is reached.")]
+        [InlineData(3, 301, 501, "Your plan allows a budget of at most 500 credits.")]
+        public void StartingBeyondThePlansActiveCampaignsOrBudgetShowsAMessage(int member, int track, int budget, string message)
+        {
+            using var app = BootedApp.Start(member);
+            var credits = Credits(app, member);
+            var configure = StartFromTrack(app, ShowMyCampaigns(app), track);
+
+            app.OnMain(() => configure.ViewModel.MaxStandardCreditSpend = budget);
+            Run(app, configure.ViewModel, configure.ViewModel.StartCampaignCommand);
+            Assert.Equal(message, configure.ViewModel.Message?.Message);
+            Assert.Equal(credits, Credits(app, member));
         }
 
         [Theory]
@@ -196,6 +206,17 @@ namespace ValnoTro.Tests.Campaigns
             app.OnMain(() => app.RootPage.CurrentPage = app.RootPage.Children[1]);
             app.WaitUntil(() => app.TopPage is MeCampaignsPage, "the member's campaigns");
             return (MeCampaignsPage)app.OnMain(() => app.TopPage);
+        }
+
+        /// <summary>Starts a campaign as the list's Start button does, for the member's track, and returns its settings page.</summary>
+        private static ConfigureCampaignPage StartFromTrack(BootedApp app, MeCampaignsPage page, int track)
+        {
+            app.OnMain(() => page.ViewModel.StartCommand.Execute(null));
+            app.WaitUntil(() => app.TopPage is SelectTrackPage select && select.ViewModel.ListItems.Any(i => i.Track.Id == track), "the member's tracks");
+            var tracks = (SelectTrackPage)app.OnMain(() => app.TopPage);
+            app.OnMain(() => tracks.ViewModel.SelectCommand.Execute(tracks.ViewModel.ListItems.Single(i => i.Track.Id == track)));
+            app.WaitUntil(() => app.TopPage is ConfigureCampaignPage, "the campaign's settings");
+            return (ConfigureCampaignPage)app.OnMain(() => app.TopPage);
         }
 
         /// <summary>Presses the first campaign's Manage button and takes the first step offered, which opens the page.</summary>

@@ -99,14 +99,24 @@ namespace ValnoTro.Tests.Requests
         }
 
         [Theory]
-        [InlineData(3, 40, "Mira Okafor is not accepting requests")]
-        [InlineData(1, 9, "costs 10 credits and you have 9")]
-        public void ARequestToAMemberNotAcceptingOrBeyondTheCreditsShowsAMessage(int reposter, int credits, string message)
+        [InlineData(3, 40, 0, "Mira Okafor is not accepting requests")]
+        [InlineData(1, 9, 0, "costs 10 credits and you have 9")]
+        [InlineData(1, 40, 5, "limit of requests waiting for an answer (5) is reached")]
+        [InlineData(1, 40, 0, "confirm your e-mail address")]
+        public void ARequestToAMemberNotAcceptingBeyondTheCreditsOrPlanOrUnconfirmedShowsAMessage(int reposter, int credits, int pending, string message)
         {
             using var app = BootedApp.Start(member: 4);
             lock (app.Api.State)
             {
                 app.Api.State.Member(4).StandardCredits = credits;
+                app.Api.State.Requests.AddRange(Enumerable.Range(100, pending).Select(id => new RepostRequest
+                {
+                    Id = id,
+                    Submitter = app.Api.State.Summary(4),
+                    Reposter = app.Api.State.Summary(2),
+                    ExpiryTime = DateTime.UtcNow.AddDays(1),
+                    RepostRequestState = new RepostRequestState { id = 1, text = "Pending" }
+                }));
             }
 
             var nav = new RequestRepostNavObject { User = app.Api.State.Summary(reposter), Track = app.Api.State.Tracks.Single(t => t.Id == 401) };
@@ -118,7 +128,7 @@ namespace ValnoTro.Tests.Requests
             Assert.Contains(message, confirm.Message.Message);
             Assert.IsType<RequestRepostPage>(app.OnMain(() => app.TopPage));
             Assert.Equal(credits, app.Api.State.Member(4).StandardCredits);
-            Assert.Equal(2, app.Api.State.Requests.Count);
+            Assert.Equal(2 + pending, app.Api.State.Requests.Count);
         }
 
         [Fact]
