@@ -85,6 +85,7 @@ namespace ValnoTro.Tests.Campaigns
             using var app = BootedApp.Start(member);
             var credits = Credits(app, member);
             var configure = StartFromTrack(app, ShowMyCampaigns(app), track);
+            app.WaitUntil(() => configure.ViewModel.BudgetText == $"Budget in credits (you have {credits})", "the balance");
 
             app.OnMain(() => configure.ViewModel.MaxStandardCreditSpend = budget);
             Run(app, configure.ViewModel, configure.ViewModel.StartCampaignCommand);
