@@ -72,7 +72,7 @@ namespace ZendaViaApi
                     var pending = s.Requests.Where(r => r.RepostRequestState.text == "Pending").ToList();
                     me.ActiveCampaignsCount = active.Count - others.Count;
                     me.AllActiveCampaignsCount = others.Count;
-                    me.RecommendedCampaignsCount = others.Count(c => me.Genres.Contains(c.TargetGenre));
+                    me.RecommendedCampaignsCount = active.Count(c => CampaignRoutes.Recommended(c, me));
                     me.PendingRequestsCount = pending.Count(r => r.Reposter.Id == me.Id);
                     me.OutgoingPendingRequestsCount = pending.Count(r => r.Submitter.Id == me.Id);
                     return Results.Ok(ApiState.Copy<CurrentUserLegacy>(me));

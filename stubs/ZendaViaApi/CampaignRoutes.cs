@@ -41,7 +41,7 @@ namespace ZendaViaApi
                         .Where(c => InFilter(c, search.Filter))
                         .Where(c => string.IsNullOrEmpty(search.Genre) || c.TargetGenre.Contains(search.Genre.Trim(), StringComparison.OrdinalIgnoreCase))
                         .Where(c => !search.OnlyMaxCredits || c.CreditAmount.RepostCredits >= me.StandardCreditCost)
-                        .Where(c => recommended != true || (c.Submitter.Id != me.Id && me.Genres.Contains(c.TargetGenre)))
+                        .Where(c => recommended != true || Recommended(c, me))
                         .OrderBy(c => search.Direction == SortDirectionEnum.Asc ? c.ListTime.Ticks : -c.ListTime.Ticks)
                         .ToList();
                     return Results.Ok(new RepostCampaignsResults
@@ -401,6 +401,10 @@ namespace ZendaViaApi
 
         private static bool Reposted(ApiState s, RepostCampaign campaign, CurrentUserLegacy me)
             => s.Requests.Any(r => r.RepostCampaign?.Id == campaign.Id && r.Reposter.Id == me.Id);
+
+        /// <summary>Recommended to the member: another member's campaign in one of the member's genres.</summary>
+        public static bool Recommended(RepostCampaign campaign, CurrentUserLegacy me)
+            => campaign.Submitter.Id != me.Id && me.Genres.Contains(campaign.TargetGenre);
 
         /// <summary>Why the member may not repost the campaign, or null when they may.</summary>
         private static string Refusal(ApiState s, RepostCampaign campaign, CurrentUserLegacy me)

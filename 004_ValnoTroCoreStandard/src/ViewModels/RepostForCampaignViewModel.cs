@@ -18,12 +18,9 @@ namespace ValnoTro.Core.Standard.ViewModels
     /// </summary>
     public class RepostForCampaignViewModel : BaseRepostViewModel
     {
-        private readonly IRepostCampaignDataSource _campaigns;
-
         public RepostForCampaignViewModel(IRepostCampaignDataSource campaigns)
             : base(campaigns)
         {
-            _campaigns = campaigns;
             RepostCommand = new MvxAsyncCommand(RepostAsync);
         }
 
@@ -68,7 +65,7 @@ namespace ValnoTro.Core.Standard.ViewModels
             RepostRequest repost = null;
             var done = await RunApiAsync(async () =>
             {
-                repost = await _campaigns.AcceptCampaignRepostAsync(RepostCampaign.Id, new AcceptCampaignRepost
+                repost = await Campaigns.AcceptCampaignRepostAsync(RepostCampaign.Id, new AcceptCampaignRepost
                 {
                     FollowedSubmitter = FollowSubmitter,
                     FollowedArtist = FollowArtist,

@@ -42,13 +42,7 @@ namespace ValnoTro.Core.Standard.ViewModels
                 => MessagingCenter.Send(this, "ShowAcceptRepostRequest", new RepostRequestNavObject { RepostRequest = item.RepostRequest }));
             RejectCommand = new MvxCommand<RepostRequestItemViewModel>(item
                 => MessagingCenter.Send(this, "ShowRejectRepostRequest", new RepostRequestNavObject { RepostRequest = item.RepostRequest }));
-            MessagingCenter.Subscribe<BroadcastMessage>(this, "RefreshUserData", async _ =>
-            {
-                if (SettingsStorage.Token != null)
-                {
-                    await RefreshAsync();
-                }
-            });
+            MessagingCenter.Subscribe<BroadcastMessage>(this, "RefreshUserData", async _ => await RefreshAsync());
             MessagingCenter.Subscribe<BaseViewModel, CurrentUserLegacy>(this, "Authenticated", (_, user) => ShowUser(user));
         }
 

@@ -10,7 +10,6 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
     /// </summary>
     public abstract class BaseRepostViewModel : BaseViewModel
     {
-        private readonly IRepostCampaignDataSource _campaigns;
         private SponsoredFollowCampaign _sponsoredFollow;
         private bool _followSubmitter;
         private bool _followArtist;
@@ -20,7 +19,7 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
 
         protected BaseRepostViewModel(IRepostCampaignDataSource campaigns)
         {
-            _campaigns = campaigns;
+            Campaigns = campaigns;
         }
 
         /// <summary>Whether the member already follows the submitter: the API tells no follow state, so the switch is always offered.</summary>
@@ -62,10 +61,12 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
             set => SetProperty(ref _trackComment, value);
         }
 
+        protected IRepostCampaignDataSource Campaigns { get; }
+
         /// <summary>Looks for a sponsored profile to offer beside the repost.</summary>
         public override Task Initialize() => RunApiAsync(async () =>
         {
-            _sponsoredFollow = await _campaigns.GetSponsoredFollowAsync();
+            _sponsoredFollow = await Campaigns.GetSponsoredFollowAsync();
             RaisePropertyChanged(nameof(ShowSponsoredFollow));
             RaisePropertyChanged(nameof(SponsoredFollowCredits));
             RaisePropertyChanged(nameof(SponsoredFollowText));
@@ -76,7 +77,7 @@ namespace ValnoTro.Core.Standard.ViewModels.Base
         {
             if (FollowSponsored && _sponsoredFollow != null)
             {
-                await _campaigns.FollowSponsoredAsync(_sponsoredFollow.Id);
+                await Campaigns.FollowSponsoredAsync(_sponsoredFollow.Id);
             }
         }
     }
