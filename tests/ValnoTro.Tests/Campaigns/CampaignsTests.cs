@@ -33,7 +33,7 @@ namespace ValnoTro.Tests.Campaigns
             Assert.True(items[12].CanRepost);
             Assert.Equal("Repost +5 Credits", items[12].RepostText);
 
-            var search = Find<SearchBar>(page).Single();
+            var search = BootedApp.Within(page).OfType<SearchBar>().Single();
             app.OnMain(() =>
             {
                 search.Text = "hip";
@@ -67,7 +67,7 @@ namespace ValnoTro.Tests.Campaigns
                 app.Api.State.Campaigns.AddRange(Enumerable.Range(100, 20).Select(id => Copy(model, id)));
             }
 
-            var list = Find<ListView>(page).Single();
+            var list = BootedApp.Within(page).OfType<ListView>().Single();
             app.OnMain(() => list.BeginRefresh());
             app.WaitUntil(() => vm.ListItems.Count == 20 && !list.IsRefreshing, "the first page of 24 campaigns");
 
@@ -106,7 +106,7 @@ namespace ValnoTro.Tests.Campaigns
             var ratePage = (RateRepostPage)app.TopPage;
             Assert.Equal(repost.Id, ratePage.ViewModel.RepostRequest.Id);
 
-            var seven = Find<Button>(ratePage).Single(b => (string)b.CommandParameter == "7");
+            var seven = BootedApp.Within(ratePage).OfType<Button>().Single(b => (string)b.CommandParameter == "7");
             app.OnMain(() => ((IButtonController)seven).SendClicked());
             app.WaitUntil(() => app.TopPage is CampaignsPage, "the rating and the repost page closed");
             Assert.Equal(7, state.Ratings[repost.Id]);
@@ -171,7 +171,7 @@ namespace ValnoTro.Tests.Campaigns
         {
             using var app = BootedApp.Start(member: 1);
             var (page, vm) = Browse(app);
-            var player = Find<PlayerControl>(page).Single();
+            var player = BootedApp.Within(page).OfType<PlayerControl>().Single();
             var audio = Mvx.IoCProvider.Resolve<IAudioService>();
             var item = app.OnMain(() => vm.ListItems.Single(i => i.RepostCampaign.Id == 12));
 
@@ -245,11 +245,5 @@ namespace ValnoTro.Tests.Campaigns
             });
 
         private static T Named<T>(PlayerControl player, string name) where T : Element => player.FindByName<T>(name);
-
-        private static IEnumerable<T> Find<T>(Element element)
-        {
-            var children = ((IElementController)element).LogicalChildren;
-            return (element is T found ? new[] { found } : Enumerable.Empty<T>()).Concat(children.SelectMany(Find<T>));
-        }
     }
 }

@@ -28,7 +28,7 @@ namespace ValnoTro.Tests.Campaigns
             var page = ShowMyCampaigns(app);
             app.WaitUntil(() => page.ViewModel.ListItems.Count == 1, "the member's campaign");
 
-            var labels = Within(Cell(page, page.ViewModel.ListItems[0]).View).OfType<Label>().Select(l => l.Text);
+            var labels = BootedApp.Within(Cell(page, page.ViewModel.ListItems[0]).View).OfType<Label>().Select(l => l.Text);
             Assert.Contains("Active", labels);
             Assert.Contains("160 credits left", labels);
             Assert.Equal(new[] { "Edit", "Free Boost (4 left)", "Stop" }, page.ViewModel.ListItems[0].Actions.Keys);
@@ -224,7 +224,7 @@ namespace ValnoTro.Tests.Campaigns
         private static TPage Manage<TPage>(BootedApp app, MeCampaignsPage page) where TPage : Page
         {
             app.WaitUntil(() => page.ViewModel.ListItems.Any(), "the member's campaigns");
-            var manage = Within(Cell(page, page.ViewModel.ListItems[0]).View).OfType<Button>().Single();
+            var manage = BootedApp.Within(Cell(page, page.ViewModel.ListItems[0]).View).OfType<Button>().Single();
             app.OnMain(() => ((IButtonController)manage).SendClicked());
             app.WaitUntil(() => app.TopPage is TPage, typeof(TPage).Name);
             return (TPage)app.OnMain(() => app.TopPage);
@@ -252,9 +252,6 @@ namespace ValnoTro.Tests.Campaigns
             var cells = ((ITemplatedItemsView<Cell>)ListView(page)).TemplatedItems;
             return (CampaignListViewCell)cells[cells.GetGlobalIndexOfItem(item)];
         }
-
-        private static IEnumerable<Element> Within(Element element)
-            => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
 
         private static int Credits(BootedApp app, int member)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -123,6 +124,10 @@ namespace ValnoTro.Tests.Droid
             WaitUntil(() => tabs.All(tab => !tab.IsBusy), "the tabs idle");
             Assert.All(tabs, tab => Assert.Null(tab.Message));
         }
+
+        /// <summary>The element and its logical descendants.</summary>
+        public static IEnumerable<Element> Within(Element element)
+            => ((IElementController)element).LogicalChildren.SelectMany(Within).Prepend(element);
 
         /// <summary>The user leaves for another app and comes back: MainActivity pauses, then resumes.</summary>
         public void LeaveAndReturn()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -41,9 +40,9 @@ namespace ValnoTro.Tests.Droid
                 Assert.Equal(member == null, app.TopPage is LoginPage);
 
                 // The root's toolbar, the tabs and the list's placeholder show the head's drawables.
-                var cell = (Element)Descendants(tabs[0]).OfType<ListView>().Single().ItemTemplate.CreateContent();
+                var cell = (Element)BootedApp.Within(tabs[0]).OfType<ListView>().Single().ItemTemplate.CreateContent();
                 var images = tabs.Select(tab => tab.IconImageSource).Append(app.RootPage.ToolbarItems.Single().IconImageSource)
-                    .Append(Descendants(cell).OfType<CachedImage>().Single().LoadingPlaceholder);
+                    .Append(BootedApp.Within(cell).OfType<CachedImage>().Single().LoadingPlaceholder);
                 Assert.All(images, image => Assert.NotNull(typeof(Resource.Drawable).GetField(Path.GetFileNameWithoutExtension(((FileImageSource)image).File))));
             });
             if (member == null)
@@ -168,9 +167,6 @@ namespace ValnoTro.Tests.Droid
 
             app.WaitUntil(() => SettingsStorage.User.Name == "Nova Lane-Okoro", "the member reloaded");
         }
-
-        private static IEnumerable<Element> Descendants(Element element)
-            => ((IElementController)element).LogicalChildren.SelectMany(child => Descendants(child).Prepend(child));
 
         /// <summary>A tap on a push notification: MainActivity, on top and singleTop, gets the intent.</summary>
         private static void Tap(BootedApp app, string pushType, string url)

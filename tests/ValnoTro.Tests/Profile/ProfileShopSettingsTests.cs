@@ -176,7 +176,7 @@ namespace ValnoTro.Tests.Profile
             var viewModel = OpenProfileSettings(app);
             app.OnMain(() =>
             {
-                var switches = Descendants(app.TopPage).OfType<CustomSwitch>().ToList();
+                var switches = BootedApp.Within(app.TopPage).OfType<CustomSwitch>().ToList();
                 switches[0].IsToggled = false;
                 switches[1].IsToggled = true;
                 viewModel.CurrentUser.EmailOptions = new EmailOptions { RepostAccepted = false };
@@ -193,7 +193,7 @@ namespace ValnoTro.Tests.Profile
             Assert.False(user.EmailOptions.RepostAccepted);
             Assert.False(user.PushOptions.NewRepostRequest);
             Assert.Equal("nova@new.example", viewModel.Email);
-            Assert.True(app.OnMain(() => Descendants(app.TopPage).OfType<Label>().Single(l => l.Text == "Email not verified").IsVisible));
+            Assert.True(app.OnMain(() => BootedApp.Within(app.TopPage).OfType<Label>().Single(l => l.Text == "Email not verified").IsVisible));
 
             var tokensSent = app.Api.State.ConfirmationTokens.Keys.ToList();
             app.OnMain(() => viewModel.ResendConfirmationCommand.Execute(null));
@@ -235,9 +235,6 @@ namespace ValnoTro.Tests.Profile
             app.WaitUntil(() => app.TopPage is UserSettingsPage page && page.ViewModel.CurrentUser != null && !page.ViewModel.IsBusy, "the profile settings");
             return app.OnMain(() => ((UserSettingsPage)app.TopPage).ViewModel);
         }
-
-        private static IEnumerable<Element> Descendants(Element element)
-            => ((IElementController)element).LogicalChildren.SelectMany(child => Descendants(child).Prepend(child));
 
         /// <summary>The store as if the member paid: only the tests make it so.</summary>
         private sealed class PaidStore : BillingClient
