@@ -12,7 +12,7 @@ namespace ValnoTro.Core.Forms.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var stringInput = (string) value;
+            var stringInput = (string) value ?? string.Empty;
 
             if (stringInput.Length > 100)
             {

@@ -189,7 +189,7 @@ namespace ValnoTro.Core.Forms.Pages
         {
 	        if (Navigation.ModalStack.Any())
 	        {
-		        if (Navigation.ModalStack.First() is NavigationPage navPage)
+		        if (Navigation.ModalStack.Last() is NavigationPage navPage)
 		        {
 			        //If we authenticate from the login screen, close that
 			        var currentPage = navPage.CurrentPage;
@@ -293,11 +293,15 @@ namespace ValnoTro.Core.Forms.Pages
         } 
 
         /// <summary>
-        /// This cast requires the parent to be a NavigationPage; any other parent throws here.
+        /// This cast requires the parent to be a NavigationPage; any other parent throws here. A
+        /// removal (no parent) sets nothing.
         /// </summary>
         protected override void OnParentSet()
         {
-            ((NavigationPage)Parent).BarTextColor = Color.White;
+            if (Parent != null)
+            {
+                ((NavigationPage)Parent).BarTextColor = Color.White;
+            }
 
             base.OnParentSet();
         }

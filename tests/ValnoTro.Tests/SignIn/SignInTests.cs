@@ -29,6 +29,21 @@ namespace ValnoTro.Tests.SignIn
         }
 
         [Fact]
+        public void ALoginShownOverAnotherOverlayClosesOnSignInAndLeavesThatOverlay()
+        {
+            using var app = BootedApp.Start(member: 1);
+            app.OnMain(() => app.RootPage.ViewModel.SettingsCommand.Execute(null));
+            app.WaitUntil(() => app.TopPage is SettingsPage, "the settings");
+            app.OnMain(() => MessagingCenter.Send(app.RootPage.ViewModel, "ShowLogin"));
+            app.WaitUntil(() => app.TopPage is LoginPage, "the login over the settings");
+
+            app.OnMain(() => ((LoginPage)app.TopPage).ViewModel.SoundcloudLoginCommand.Execute(null));
+
+            app.WaitUntil(() => app.TopPage is SettingsPage, "the login closed on the settings");
+            Assert.Single(app.OnMain(() => app.MainPage.Navigation.ModalStack));
+        }
+
+        [Fact]
         public void ASignInTheApiRefusesShowsAMessageAndLeavesTheLoginOpen()
         {
             using var app = BootedApp.Start();
