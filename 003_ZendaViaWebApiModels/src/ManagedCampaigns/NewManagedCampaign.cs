@@ -17,7 +17,7 @@ namespace ZendaVia.Web.Api.Models.ManagedCampaigns
 
         public string[] SecondaryGenres { get; set; }
 
-        public string[] Genres => new[] { PrimaryGenre }.Concat(this.SecondaryGenres).Distinct().ToArray();
+        public string[] Genres => new[] { PrimaryGenre }.Concat(this.SecondaryGenres ?? Enumerable.Empty<string>()).Distinct().ToArray();
 
         public String SubmitterMessage { get; set; }
 

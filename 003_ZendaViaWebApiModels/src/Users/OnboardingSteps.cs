@@ -21,6 +21,6 @@ namespace ZendaVia.Web.Api.Models.Users
         public bool HideSteps { get; set; }
         public bool IsOnboarding => !GenresConfirmed || !RepostTrack || !RequestRepost || !StartCampaign;
         public bool IsOnboarding2 => !IsOnboarding && (!ConfigureSocials || !CommentOnTrack || !FavouriteMember || !ReferAFriend);
-        public bool IsOnboarding3 => !IsOnboarding2 && (!DownloadApp || !FollowSocials || !LeaveReview || !DownloadSamplePack);
+        public bool IsOnboarding3 => !IsOnboarding && !IsOnboarding2 && (!DownloadApp || !FollowSocials || !LeaveReview || !DownloadSamplePack);
     }
 }
