@@ -1,3 +1,0 @@
-namespace ZendaVia.Web.Api.Models.BaseTypes.Params
-{
-}
