@@ -2,7 +2,6 @@ namespace ZendaVia.Web.Api.Models.RepostCampaigns.Params
 {
     using System;
     using System.Collections.Generic;
-    using Api.Models.BaseTypes.Params;
     using ZendaVia.Web.Api.Models.BaseTypes.Params;
 
     public class RepostCampaignSearchParams : PagedParams
