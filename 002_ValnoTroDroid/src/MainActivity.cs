@@ -105,7 +105,7 @@ namespace ValnoTro.Droid
             intercept.UserResponded += _userResponded = (sender, e) =>
             {
                 var buildInfo = Mvx.IoCProvider.Resolve<IBuildInfoService>();
-                var accountDataSource = Mvx.IoCProvider.Resolve<IAccountDataSource>() as IAccountDataSource;
+                var accountDataSource = Mvx.IoCProvider.Resolve<IAccountDataSource>();
                 string userEmail = "Unknown User";
                 // These defaults stay in the e-mail when the user lookup fails, including when it
                 // returns null.
@@ -164,8 +164,7 @@ namespace ValnoTro.Droid
             {
                 FirebaseAnalytics firebaseAnalytics = FirebaseAnalytics.GetInstance(this);
                 firebaseAnalytics.SetAnalyticsCollectionEnabled(true);
-                Bundle bundleInner = new Bundle();
-                firebaseAnalytics.LogEvent("Application boot", bundleInner);
+                firebaseAnalytics.LogEvent("Application boot", new Bundle());
 
                 // On API 26+, notifications can only be posted to a channel that already exists.
                 CreateNotificationChannel();
@@ -173,8 +172,7 @@ namespace ValnoTro.Droid
                 // The token fetch runs off the UI thread so OnCreate does not wait on it.
                 Task.Run(async () =>
                 {
-                    var task = await FirebaseMessaging.Instance.GetToken();
-                    string tokenString = task.ToString();
+                    string tokenString = (await FirebaseMessaging.Instance.GetToken()).ToString();
                     // Registration repeats only when the token changes or the process restarts.
                     if (tokenString != Token)
                     {
@@ -221,7 +219,7 @@ namespace ValnoTro.Droid
         void CreateNotificationChannel()
         {
             // Notification channels exist only from API 26; older versions need none.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
                 return;
             }
