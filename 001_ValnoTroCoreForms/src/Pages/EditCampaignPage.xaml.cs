@@ -341,7 +341,7 @@ namespace ValnoTro.Core.Forms.Pages
                 TextColor = GetResourceColor("BrandBone"),
                 FontSize = 16
             };
-            maxDayAvgRepostsLabel.SetBinding(Label.TextProperty, "UseMaxDayAvgRepostsTest");
+            maxDayAvgRepostsLabel.SetBinding(Label.TextProperty, "MaxDayAvgRepostsText");
             maxDayAvgRepostsStack.Children.Add(maxDayAvgRepostsLabel);
             bodyStack.Children.Add(maxDayAvgRepostsStack);
 

@@ -105,17 +105,17 @@ namespace ValnoTro.Core.Standard.ViewModels
         public bool UseMaxDayAvgReposts
         {
             get => _useMaxDayAvgReposts;
-            set => SetRule(ref _useMaxDayAvgReposts, value, nameof(UseMaxDayAvgRepostsTest));
+            set => SetRule(ref _useMaxDayAvgReposts, value, nameof(MaxDayAvgRepostsText));
         }
 
         public double MaxDayAvgReposts
         {
             get => _maxDayAvgReposts;
-            set => SetRule(ref _maxDayAvgReposts, value, nameof(UseMaxDayAvgRepostsTest));
+            set => SetRule(ref _maxDayAvgReposts, value, nameof(MaxDayAvgRepostsText));
         }
 
-        /// <summary>The text of the average reposts rule, under the name the page binds.</summary>
-        public string UseMaxDayAvgRepostsTest => UseMaxDayAvgReposts
+        /// <summary>The text of the average reposts rule.</summary>
+        public string MaxDayAvgRepostsText => UseMaxDayAvgReposts
             ? $"Reposters who average up to {MaxDayAvgReposts:N0} reposts a day"
             : "Limit reposters' average reposts a day";
 
