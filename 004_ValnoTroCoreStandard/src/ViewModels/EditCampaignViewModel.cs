@@ -143,7 +143,7 @@ namespace ValnoTro.Core.Standard.ViewModels
             _maxDayAvgReposts = campaign.DayRepostAvgLimit ?? _maxDayAvgReposts;
         }
 
-        private static int? Rule(bool use, double value) => use ? (int)Math.Round(value) : (int?)null;
+        private static int? Rule(bool use, double value) => use ? (int)Math.Round(value) : null;
 
         private void SetRule<T>(ref T storage, T value, string textName, [CallerMemberName] string propertyName = null)
         {

@@ -30,7 +30,7 @@ namespace ValnoTro.Core.Standard.ViewModels
                 {
                     ExternalTrackId = _navObject.Track?.ExternalId,
                     ExternalPlaylistId = _navObject.Playlist?.ExternalId,
-                    CommentIncentiveCredits = UseCommentPlus ? CommentPlusCredits : (int?)null,
+                    CommentIncentiveCredits = UseCommentPlus ? CommentPlusCredits : null,
                     FollowReposter = FollowReposter,
                     SubmitterMessage = SubmitterMessage
                 };
