@@ -174,7 +174,7 @@ namespace ValnoTro.Core.Forms.Pages
 			emptyHeader.Children.Add(emptyPanel);
 			requestsList.Header = emptyHeader;
 
-			var itemTemplateLoader = new s { root = this };
+			var itemTemplateLoader = new ItemTemplateLoader { root = this };
 			var itemTemplate = new DataTemplate(itemTemplateLoader.LoadDataTemplate);
 			itemTemplateLoader.parentValues = new object[] { itemTemplate, requestsList, layoutGrid, this };
 			requestsList.ItemTemplate = itemTemplate;
@@ -215,7 +215,7 @@ namespace ValnoTro.Core.Forms.Pages
 			return (T)Application.Current.Resources[key];
 		}
 
-        private sealed partial class s
+        private sealed partial class ItemTemplateLoader
         {
             internal object LoadDataTemplate()
             {
@@ -260,8 +260,8 @@ namespace ValnoTro.Core.Forms.Pages
                 {
                     HorizontalOptions = LayoutOptions.Center,
                     VerticalOptions = LayoutOptions.Start,
-                    LoadingPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("motif_black_500x500.png"),
-                    ErrorPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("motif_black_500x500.png"),
+                    LoadingPlaceholder = "motif_black_500x500.png",
+                    ErrorPlaceholder = "motif_black_500x500.png",
                     Aspect = Aspect.AspectFill
                 };
                 targetImage.SetBinding(CachedImage.SourceProperty, "RepostRequest.TargetImageUrlFull");
@@ -461,7 +461,7 @@ namespace ValnoTro.Core.Forms.Pages
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Margin = new Thickness(0, 3, 0, 3),
                     RowDefinitions = { new RowDefinition { Height = new GridLength(0, GridUnitType.Auto) } },
-                    ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) }, new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) } },
+                    ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = GridLength.Star } },
                     Children =
                     {
                         { repostButton, 0, 0 },
@@ -478,7 +478,7 @@ namespace ValnoTro.Core.Forms.Pages
                     HeightRequest = 1
                 };
 
-                ViewCell v = new ViewCell
+                return new ViewCell
                 {
                     View = new StackLayout
                     {
@@ -487,7 +487,6 @@ namespace ValnoTro.Core.Forms.Pages
                         Children = { repostListItem, actions, separator }
                     }
                 };
-                return v;
             }
 
             private object FindResource(string key)
@@ -515,7 +514,7 @@ namespace ValnoTro.Core.Forms.Pages
         ListView RepostListView;
         LoadingControl LoadingControl;
 
-        private sealed partial class s
+        private sealed partial class ItemTemplateLoader
         {
             internal object[] parentValues;
             internal RepostRequestsPage root;
