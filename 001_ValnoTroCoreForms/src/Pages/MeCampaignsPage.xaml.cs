@@ -46,17 +46,17 @@ namespace ValnoTro.Core.Forms.Pages
 
         void StartCampaignCallback(BaseViewModel obj, SelectNavObject navObject)
         {
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new SelectRootPage(navObject)));
+            Navigation.PushModalAsync(new NavigationPage(new SelectRootPage(navObject)));
         }
 
         void EditCampaignCallback(MeCampaignsViewModel obj, EditCampaignNavObject navObject)
         {
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new EditCampaignPage(navObject)));
+            Navigation.PushModalAsync(new NavigationPage(new EditCampaignPage(navObject)));
         }
 
         void StopCampaignCallback(MeCampaignsViewModel obj, StopCampaignNavObject navObject)
         {
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new StopCampaignPage(navObject)));
+            Navigation.PushModalAsync(new NavigationPage(new StopCampaignPage(navObject)));
         }
 
         void ResumeCampaignCallback(MeCampaignsViewModel obj, ResumeCampaignNavObject navObject)
@@ -64,17 +64,17 @@ namespace ValnoTro.Core.Forms.Pages
             var configureNav = new ConfigureCampaignNavObject();
             configureNav.Track = navObject.RepostCampaign.Track;
             configureNav.Playlist = navObject.RepostCampaign.Playlist;
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new ConfigureCampaignPage(configureNav)));
+            Navigation.PushModalAsync(new NavigationPage(new ConfigureCampaignPage(configureNav)));
         }
 
         void BoostCampaignCallback(MeCampaignsViewModel obj, BoostCampaignNavObject navObject)
         {
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new BoostCampaignPage(navObject)));
+            Navigation.PushModalAsync(new NavigationPage(new BoostCampaignPage(navObject)));
         }
 
         void FreeBoostCampaignCallback(MeCampaignsViewModel obj, BoostCampaignNavObject navObject)
         {
-            Navigation.PushModalAsync(new global::Xamarin.Forms.NavigationPage(new FreeBoostCampaignPage(navObject)));
+            Navigation.PushModalAsync(new NavigationPage(new FreeBoostCampaignPage(navObject)));
         }
 
         void CampaignListTemplate_OnTapped(object sender, EventArgs e)

@@ -40,7 +40,7 @@ public partial class RateRepostPage : BaseContentPage<RateRepostViewModel>
                 {
                     try
                     {
-                        var repostReqDs = Mvx.IoCProvider!.Resolve<IRepostRequestDataSource>() as IRepostRequestDataSource;
+                        var repostReqDs = Mvx.IoCProvider!.Resolve<IRepostRequestDataSource>();
                         repostReqDs.RateRepost(
                             _rateRepostNavObject.RepostRequest.Id,
                             new RepostRating

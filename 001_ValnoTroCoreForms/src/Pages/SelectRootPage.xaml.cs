@@ -34,7 +34,7 @@ namespace ValnoTro.Core.Forms.Pages
                     Title = $"Request from {navObject.User.Name}";
                     break;
                 case Standard.Models.NavigationObjects.SelectionForEnum.Campaigned:
-                    Title = $"Start Campaign";
+                    Title = "Start Campaign";
                     break;
             }
 
