@@ -98,21 +98,19 @@ namespace ValnoTro.Core.Forms.Pages
         {
             try
             {
-                TabbedPage page = this;
-	        
                 switch (viewModelName)
                 {
                     case nameof(RepostRequestsViewModel):
                         // These indices follow the order of the tabs in Children; an unknown name
                         // leaves the current tab, and an index out of range is logged below rather
                         // than thrown.
-                        page.CurrentPage = page.Children[3];
+                        CurrentPage = Children[3];
                         break;
                     case nameof(MembersViewModel):
-                        page.CurrentPage = page.Children[2];
+                        CurrentPage = Children[2];
                         break;
                     case nameof(MeCampaignsViewModel):
-                        page.CurrentPage = page.Children[1];
+                        CurrentPage = Children[1];
                         break;
                 }
             }
@@ -185,7 +183,7 @@ namespace ValnoTro.Core.Forms.Pages
             Device.StartTimer(TimeSpan.FromMilliseconds(1500), delegate { DoLogOut(); return false; });
         }
 
-        async void AuthenticatedCallback(BaseViewModel enterPasswordViewModel, ZendaVia.Web.Api.Models.Users.CurrentUserLegacy currentUser)
+        async void AuthenticatedCallback(BaseViewModel sender, ZendaVia.Web.Api.Models.Users.CurrentUserLegacy currentUser)
         {
 	        if (Navigation.ModalStack.Any())
 	        {
