@@ -43,9 +43,9 @@ namespace ValnoTro.Core.Forms.Pages
         public AcceptRepostRequestPage(RepostRequestNavObject navObject) : this()
         {
             var json = JsonConvert.SerializeObject(navObject);
-            var parameters = new Dictionary<string, string> { { $"RepostRequestNavObject", json } };
-            var viewModel = new MvxViewModelRequest(typeof(AcceptRepostRequestViewModel), new MvxBundle(parameters), null);
-            ViewModel = (AcceptRepostRequestViewModel)Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(viewModel, null, null);
+            var parameters = new Dictionary<string, string> { { "RepostRequestNavObject", json } };
+            var request = new MvxViewModelRequest(typeof(AcceptRepostRequestViewModel), new MvxBundle(parameters), null);
+            ViewModel = (AcceptRepostRequestViewModel)Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(request, null, null);
         }
 
         private void ShowRateRepostCallback(AcceptRepostRequestViewModel arg1, RateRepostNavObject navObject)

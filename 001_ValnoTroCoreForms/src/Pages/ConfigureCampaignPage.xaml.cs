@@ -29,12 +29,12 @@ namespace ValnoTro.Core.Forms.Pages
 
         public ConfigureCampaignPage(ConfigureCampaignNavObject navObject) : this()
         {
-            var paramBundel = new MvvmCross.ViewModels.MvxBundle(new System.Collections.Generic.Dictionary<string, string>
+            var paramBundle = new MvvmCross.ViewModels.MvxBundle(new System.Collections.Generic.Dictionary<string, string>
             {
                 { nameof(ConfigureCampaignNavObject), Newtonsoft.Json.JsonConvert.SerializeObject(navObject) }
             });
 
-            var request = new MvvmCross.ViewModels.MvxViewModelRequest(typeof(ConfigureCampaignViewModel), paramBundel, null);
+            var request = new MvvmCross.ViewModels.MvxViewModelRequest(typeof(ConfigureCampaignViewModel), paramBundle, null);
             var loader = MvvmCross.Mvx.IoCProvider.Resolve<MvvmCross.ViewModels.IMvxViewModelLoader>();
             this.ViewModel = (ConfigureCampaignViewModel)loader.LoadViewModel(request, null, null);
         }

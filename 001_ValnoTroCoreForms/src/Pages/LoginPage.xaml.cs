@@ -30,13 +30,13 @@ namespace ValnoTro.Core.Forms.Pages
             base.OnDisappearing();
         }
 
-        private async void LoginSoundcloudCallback(LoginViewModel arg1, string arg2)
+        private async void LoginSoundcloudCallback(LoginViewModel arg1, string url)
         {
             var bundle = new Dictionary<string, string>
             {
                 {
                     "SoundcoudWebAuthUrlToView",
-                    JsonConvert.SerializeObject(new ExternalUrlNavObject {Url = arg2})
+                    JsonConvert.SerializeObject(new ExternalUrlNavObject {Url = url})
                 }
             };
 

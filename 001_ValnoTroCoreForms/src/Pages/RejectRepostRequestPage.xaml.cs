@@ -34,12 +34,12 @@ namespace ValnoTro.Core.Forms.Pages
         public RejectRepostRequestPage(RepostRequestNavObject navObject)
             : this()
         {
-            var repostRequestNavObject = new Dictionary<String, String>
+            var parameters = new Dictionary<String, String>
             {
                 {"RepostRequestNavObject",JsonConvert.SerializeObject(navObject)}
             };
 
-            ViewModel = (RejectRepostRequestViewModel)Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(new MvxViewModelRequest(typeof(RejectRepostRequestViewModel), new MvxBundle(repostRequestNavObject), null), null, null);
+            ViewModel = (RejectRepostRequestViewModel)Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(new MvxViewModelRequest(typeof(RejectRepostRequestViewModel), new MvxBundle(parameters), null), null, null);
         }
 
         private async void CloseRejectRequestCallback(RejectRepostRequestViewModel obj)
